@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no behaviour; touch input is read by ChaseTouchWall.
+/// </summary>
+public class ChaseRoadTouchHandler : MonoBehaviour 
+{
+ 
+}

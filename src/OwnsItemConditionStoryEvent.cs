@@ -1,0 +1,63 @@
+using UnityEngine;
+
+/// <summary>
+/// Story step that waits until itemName is owned by owningCharacter.
+/// </summary>
+public class OwnsItemConditionStoryEvent : StoryEvent
+{
+    public string itemName = string.Empty;
+
+    public CharacterNames.NamedCharacter owningCharacter;
+
+    public bool ownedByAnyone = false;
+
+    public OwnsItemConditionStoryEvent()
+    {
+
+    }
+
+    public override string description
+    {
+        get
+        {
+            if (string.IsNullOrEmpty(itemName))
+                return "Not Assigned";
+
+            if (ownedByAnyone)
+                return itemName + " owned by anyone";
+            else
+                return itemName + " owned by " + CharacterNames.GetNameStringForCharacter(owningCharacter);
+        }
+    }
+
+    public override bool hasExitCondition
+    {
+        get
+        {
+            return true;
+        }
+    }
+
+    public override void OnEventEnter()
+    {
+        
+    }
+
+    public override void OnEventUpdate()
+    {
+        // Polled every update; an empty itemName never reaches the Not Assigned text here, it is
+        // just passed to the inventory check.
+        if (InventoryManager.instance.IsItemOwnedByCharacter(itemName, CharacterNames.GetNameStringForCharacter(owningCharacter)))
+        {
+            manager.EndCurrentEvent(this);
+        }
+    }
+
+    public override void OnFastForward()
+    {
+        // Fast forward grants the item so later steps find it owned.
+        InventoryManager.instance.AddItemByName(itemName, true);
+
+        manager.EndCurrentEvent(this);
+    }
+}
