@@ -1,0 +1,61 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Hands achievement unlocks to the platform's achievement service, once per achievement, and
+/// unlocks statistic achievements when a counter reaches its threshold.
+/// </summary>
+public static class AchievementManager
+{
+    class StatAchievement
+    {
+        public string counterName;
+        public int threshold;
+        public string achievementId;
+
+        public StatAchievement(string counterName, int threshold, string achievementId)
+        {
+            this.counterName = counterName;
+            this.threshold = threshold;
+            this.achievementId = achievementId;
+        }
+    }
+
+    static readonly List<StatAchievement> statAchievements = new List<StatAchievement>
+    {
+        new StatAchievement("Pigeon Flocks Kicked", 5, "PigeonFlocksKicked"),
+    };
+
+    static HashSet<string> unlocked = new HashSet<string>();
+
+    public static void UnlockAchievement(string id)
+    {
+        if (!unlocked.Add(id))
+        {
+            return;
+        }
+
+        Debug.Log("Unlocking achievement " + id);
+        Social.ReportProgress(id, 100.0, (success) =>
+        {
+            // A failed report is forgotten, so the next unlock tries again.
+            if (!success)
+            {
+                Debug.LogError("Achievement " + id + " was not reported");
+                unlocked.Remove(id);
+            }
+        });
+    }
+
+    public static void CheckAndUnlockStatAchievement(CounterManager counters, string counterName)
+    {
+        int amount = counters.GetCounterAmount(counterName);
+        foreach (StatAchievement stat in statAchievements)
+        {
+            if (stat.counterName == counterName && amount >= stat.threshold)
+            {
+                UnlockAchievement(stat.achievementId);
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Body animation states of a character.
+/// </summary>
+public enum CharacterAnimationState
+{
+    Idle,
+    Walk,
+}

@@ -1,0 +1,53 @@
+// Stand-in for the Unity engine (UnityEngine): Animator, Animation, AnimationClip, AnimationEvent (they hold values and animate nothing).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    /// <summary>Keeps its parameters and the last state played.</summary>
+    public class Animator : Behaviour
+    {
+        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        public float speed = 1f;
+
+        public string playingState { get; private set; }
+
+        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
+        {
+            playingState = stateName;
+        }
+
+        public void SetBool(string name, bool value) { parameters[name] = value; }
+        public void SetFloat(string name, float value) { parameters[name] = value; }
+        public void SetInteger(string name, int value) { parameters[name] = value; }
+        public void SetTrigger(string name) { parameters[name] = true; }
+        public void ResetTrigger(string name) { parameters.Remove(name); }
+
+        public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && v is bool b && b; }
+        public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
+        public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
+    }
+
+    public class Animation : Behaviour
+    {
+    }
+
+    /// <summary>A placeholder: AnimationClip.Create("name", lengthInSeconds).</summary>
+    public class AnimationClip : Object
+    {
+        public float length { get; private set; }
+
+        public static AnimationClip Create(string name, float length)
+        {
+            return new AnimationClip { name = name, length = length };
+        }
+    }
+
+    public class AnimationEvent
+    {
+        public string stringParameter = "";
+        public int intParameter;
+        public float floatParameter;
+        public string functionName = "";
+        public float time;
+    }
+}

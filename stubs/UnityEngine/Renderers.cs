@@ -1,0 +1,82 @@
+// Stand-in for the Unity engine (UnityEngine): renderers, materials and sprites (they hold their state and draw nothing).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Material : Object
+    {
+        public Color color = Color.white;
+    }
+
+    /// <summary>A blank placeholder: Sprite.Create("name").</summary>
+    public class Sprite : Object
+    {
+        public static Sprite Create(string name)
+        {
+            return new Sprite { name = name };
+        }
+    }
+
+    public class Renderer : Behaviour
+    {
+        Material m_material;
+        public string sortingLayerName = "Default";
+        public int sortingOrder;
+
+        public Material material
+        {
+            get { return m_material ??= new Material { name = name }; }
+            set { m_material = value; }
+        }
+
+        public Material sharedMaterial
+        {
+            get { return material; }
+            set { m_material = value; }
+        }
+    }
+
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite;
+        public Color color = Color.white;
+        public bool flipX;
+        public bool flipY;
+    }
+
+    public class MeshRenderer : Renderer
+    {
+    }
+
+    public class LineRenderer : Renderer
+    {
+        readonly List<Vector3> positions = new List<Vector3> { Vector3.zero, Vector3.zero };
+
+        public int positionCount
+        {
+            get { return positions.Count; }
+            set
+            {
+                while (positions.Count < value)
+                    positions.Add(Vector3.zero);
+                if (positions.Count > value)
+                    positions.RemoveRange(value, positions.Count - value);
+            }
+        }
+
+        public void SetVertexCount(int count)
+        {
+            positionCount = count;
+        }
+
+        public void SetPosition(int index, Vector3 position)
+        {
+            positions[index] = position;
+        }
+
+        public Vector3 GetPosition(int index)
+        {
+            return positions[index];
+        }
+    }
+}
