@@ -103,44 +103,13 @@ public static class Program
     /// </summary>
     public static void BuildRoom()
     {
-        GameObject mainCamera = new GameObject("Main Camera");
-        mainCamera.tag = "MainCamera";
-        mainCamera.transform.position = new Vector3(0, 0, -10);
-        mainCamera.AddComponent<Camera>();
-        GameObject uiCamera = new GameObject("UICamera");
-        uiCamera.tag = "UICamera";
-        uiCamera.transform.position = new Vector3(0, 0, -10);
-        uiCamera.AddComponent<Camera>();
-
-        new GameObject("SerialisationManager").AddComponent<SerialisationManager>();
-        GameObject managers = new GameObject("Managers");
-        managers.AddComponent<TokenManager>();
+        BuildCameras();
         InventoryItem key = ScriptableObject.CreateInstance<InventoryItem>();
         key.nameLocalisationKey = itemKey;
-        managers.AddComponent<InventoryManager>().items = new List<InventoryItem> { key };
-        managers.AddComponent<InventoryGUI>();
-        managers.AddComponent<HighlightManager>();
-        managers.AddComponent<DialogueManager>();
-        managers.AddComponent<CharacterManager>().StandardInteractiveCharacter = "Bertram";
-        TouchManager touch = managers.AddComponent<TouchManager>();
-        touch.mask = 1;
-        touch.guiMask = 0;
-
-        GameObject floor = new GameObject("WalkableArea");
-        floor.AddComponent<PolygonCollider2D>().SetPath(0, new Vector2[]
-        {
-            new Vector2(-6, -4), new Vector2(6, -4), new Vector2(6, 2),
-            new Vector2(2, 2), new Vector2(2, -1), new Vector2(-6, -1)
-        });
-        floor.AddComponent<PolygonGraphContainer>();
-
-        GameObject bertram = new GameObject("Bertram");
-        bertram.transform.position = new Vector3(-5, -3, 0);
-        bertram.AddComponent<CharacterMover>();
-        bertram.AddComponent<CharacterHeading>();
-        bertram.AddComponent<CharacterPerspectiveHandler>();
-        bertram.AddComponent<CharacterAnimationController>();
-        bertram.AddComponent<Character>();
+        BuildManagers("Bertram").GetComponent<InventoryManager>().items.Add(key);
+        BuildFloor(new Vector2(-6, -4), new Vector2(6, -4), new Vector2(6, 2),
+            new Vector2(2, 2), new Vector2(2, -1), new Vector2(-6, -1));
+        BuildCharacter("Bertram", new Vector2(-5, -3));
 
         GameObject keyObject = new GameObject(itemKey);
         keyObject.transform.position = new Vector3(4, 1, 0);
@@ -158,8 +127,69 @@ public static class Program
         pickedUp.interaction = pickUp;
         GiveTokenStoryEvent giveToken = new GiveTokenStoryEvent();
         giveToken.token = tokenName;
-        new GameObject("Story").AddComponent<StoryEventManager>().storyEvents =
-            new List<StoryEvent> { pickedUp, giveToken, new UpdateSaveDataStoryEvent() };
+        BuildStory("Story", pickedUp, giveToken, new UpdateSaveDataStoryEvent());
+    }
+
+    /// <summary>
+    /// The main camera and the camera tagged "UICamera" that TouchManager looks up, both at z -10.
+    /// </summary>
+    public static void BuildCameras()
+    {
+        foreach (string name in new[] { "Main Camera", "UICamera" })
+        {
+            GameObject camera = new GameObject(name);
+            camera.tag = name == "Main Camera" ? "MainCamera" : "UICamera";
+            camera.transform.position = new Vector3(0, 0, -10);
+            camera.AddComponent<Camera>();
+        }
+    }
+
+    /// <summary>
+    /// The save manager and the managers the scripts look up, with the given active character.
+    /// </summary>
+    public static GameObject BuildManagers(string activeCharacter)
+    {
+        new GameObject("SerialisationManager").AddComponent<SerialisationManager>();
+        GameObject managers = new GameObject("Managers");
+        managers.AddComponent<TokenManager>();
+        managers.AddComponent<InventoryManager>();
+        managers.AddComponent<InventoryGUI>();
+        managers.AddComponent<HighlightManager>();
+        managers.AddComponent<DialogueManager>();
+        managers.AddComponent<CharacterManager>().StandardInteractiveCharacter = activeCharacter;
+        TouchManager touch = managers.AddComponent<TouchManager>();
+        touch.mask = 1;
+        touch.guiMask = 0;
+        return managers;
+    }
+
+    /// <summary>
+    /// The floor: a "WalkableArea" polygon with its navigation graph. Build it before the characters.
+    /// </summary>
+    public static GameObject BuildFloor(params Vector2[] outline)
+    {
+        GameObject floor = new GameObject("WalkableArea");
+        floor.AddComponent<PolygonCollider2D>().SetPath(0, outline);
+        floor.AddComponent<PolygonGraphContainer>();
+        return floor;
+    }
+
+    public static Character BuildCharacter(string name, Vector2 position)
+    {
+        GameObject body = new GameObject(name);
+        body.transform.position = position;
+        body.AddComponent<CharacterMover>();
+        body.AddComponent<CharacterHeading>();
+        body.AddComponent<CharacterPerspectiveHandler>();
+        body.AddComponent<CharacterAnimationController>();
+        return body.AddComponent<Character>();
+    }
+
+    public static StoryEventManager BuildStory(string name, params StoryEvent[] steps)
+    {
+        StoryEventManager story = new GameObject(name).AddComponent<StoryEventManager>();
+        story.storyEvents = new List<StoryEvent>(steps);
+        return story;
     }
 
     static void PrintState()
