@@ -1,9 +1,11 @@
 using UnityEngine;
 using System.Collections.Generic;
+using UnityEngine.SocialPlatforms;
 
 /// <summary>
-/// Hands achievement unlocks to the platform's achievement service, once per achievement, and
-/// unlocks statistic achievements when a counter reaches its threshold.
+/// Hands achievement unlocks to the platform's achievement service, once per achievement (as the
+/// platform's list of completed ones shows), and unlocks statistic achievements when a counter
+/// reaches its threshold.
 /// </summary>
 public static class AchievementManager
 {
@@ -26,24 +28,28 @@ public static class AchievementManager
         new StatAchievement("Pigeon Flocks Kicked", 5, "PigeonFlocksKicked"),
     };
 
-    static HashSet<string> unlocked = new HashSet<string>();
-
     public static void UnlockAchievement(string id)
     {
-        if (!unlocked.Add(id))
+        // The platform remembers what is already unlocked, so each achievement is reported once.
+        Social.LoadAchievements((achievements) =>
         {
-            return;
-        }
-
-        Debug.Log("Unlocking achievement " + id);
-        Social.ReportProgress(id, 100.0, (success) =>
-        {
-            // A failed report is forgotten, so the next unlock tries again.
-            if (!success)
+            foreach (IAchievement achievement in achievements)
             {
-                Debug.LogError("Achievement " + id + " was not reported");
-                unlocked.Remove(id);
+                if (achievement.id == id && achievement.completed)
+                {
+                    return;
+                }
             }
+
+            Debug.Log("Unlocking achievement " + id);
+            Social.ReportProgress(id, 100.0, (success) =>
+            {
+                // A failed report is not remembered by the platform, so the next unlock tries again.
+                if (!success)
+                {
+                    Debug.LogError("Achievement " + id + " was not reported");
+                }
+            });
         });
     }
 

@@ -111,7 +111,7 @@ public class AnimalPropStartledState : AnimalPropState
 			CharacterHeading.HorizontalHeading.Right ? Vector3.right : Vector3.left;
 		endPoint += ( Vector3.up * fleeHeight ) +
 			( horizontalDirection * Random.Range( fleeMinHorzontalOffset, fleeMaxHorzontalOffset ) );
-		endPoint = Vector3.ClampMagnitude( endPoint, fleeHeight );
+		endPoint = startPoint + Vector3.ClampMagnitude( endPoint - startPoint, fleeHeight );
 		yield return StartCoroutine( pTween.To( interpolationCurve.lastTime(), 0, interpolationCurve.lastTime(), ( t ) =>
 		{
 			float interpolation = interpolationCurve.Evaluate( t );

@@ -15,6 +15,7 @@ public class AudioPlayer : MonoBehaviour
 	/// NGUITools.soundVolume every frame.
 	/// </summary>
 	float unmodifiedVolume;
+	float unmodifiedPitch = 1;
 
 	void Awake()
 	{
@@ -28,9 +29,9 @@ public class AudioPlayer : MonoBehaviour
 		position.z = 0;
 		transform.position = position;
 		source.volume = NGUITools.soundVolume * unmodifiedVolume;
-		// Pitch follows Time.timeScale every frame, replacing the pitch given when playback
+		// Pitch follows Time.timeScale every frame, scaling the pitch given when playback
 		// started.
-		source.pitch = Time.timeScale;
+		source.pitch = unmodifiedPitch * Time.timeScale;
 
 	}
 
@@ -56,7 +57,7 @@ public class AudioPlayer : MonoBehaviour
 		this.source.clip = clip;
 		unmodifiedVolume = volume;
 		source.volume = volume;
-		source.pitch = pitch;
+		source.pitch = unmodifiedPitch = pitch;
 		source.Play();
 	}
 
@@ -67,7 +68,7 @@ public class AudioPlayer : MonoBehaviour
 		this.source.clip = clip;
 		unmodifiedVolume = volume;
 		source.volume = volume;
-		source.pitch = pitch;
+		source.pitch = unmodifiedPitch = pitch;
 		source.Play();
 		StartCoroutine(_WaitThenRelease(clip.length * pitch));
 	}

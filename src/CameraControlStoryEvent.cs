@@ -65,7 +65,7 @@ public class CameraControlStoryEvent : StoryEvent
 
             if (FocusOnTarget)
             {
-                if (CameraTargetName != null)
+                if (!string.IsNullOrEmpty(CameraTargetName))
                 {
                     // The target's current world position replaces panCoordinates, overwriting the
                     // value set in the inspector.
@@ -74,7 +74,7 @@ public class CameraControlStoryEvent : StoryEvent
                     panCoordinates = new Vector2(CameraTargetTransform.position.x, CameraTargetTransform.position.y);
                 }
 
-                if (CameraTargetName == null)
+                if (string.IsNullOrEmpty(CameraTargetName))
                 {
                     Debug.Log("You didn't name a target. Setting to default coordinates");
                     camPanner.SetTargetPoint(panCoordinates, panTime);

@@ -115,7 +115,11 @@ public class Character : SerialisationBehaviour
     /// </summary>
     protected override void DeserialiseTokens(string[] tokens)
     {
-        transform.SetPosition2D(SerialisationUtility.DeserialiseVector2(tokens[0]));
+        // A walk already started on scene entry (arriving through a door) keeps its position.
+        if (stateMachine.currentAction == null)
+        {
+            transform.SetPosition2D(SerialisationUtility.DeserialiseVector2(tokens[0]));
+        }
         lastActivePosition = transform.position;
         isCarrying = SerialisationUtility.DeserialiseBool(tokens[1]);
         carrySpriteKey = tokens[2];

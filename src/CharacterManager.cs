@@ -189,7 +189,7 @@ public class CharacterManager : SerialisationBehaviour
     /// <summary>
     /// Digit keys 1 to 9 set Time.timeScale from 0.1 up to 7.
     /// </summary>
-    private void SetGameSpeed()
+    private void Update()
     {
         if (Input.GetKeyDown(KeyCode.Alpha1)) { SetGameSpeed(.1f); }
         if (Input.GetKeyDown(KeyCode.Alpha2)) { SetGameSpeed(.5f); }

@@ -144,8 +144,9 @@ public class CharacterMover : SerialisationBehaviour
                 List<Vector2> path = pathfinder.GetPath( currentPos, destination );
                 yield return StartCoroutine(FollowPath(path, destination, isRunning));
             }
-            // Snaps exactly onto the target to remove overshoot from frame steps.
+            // Snaps exactly onto the target, which the frame steps stop just short of.
             transform.SetPosition2D(destination);
+            character.lastActivePosition = transform.position;
             yield return 0;
             if (onDoneAction != null)
                 onDoneAction();
@@ -282,7 +283,7 @@ public class CharacterMover : SerialisationBehaviour
             Vector2 deltaDistance = currentDirection * speed * modification * Time.deltaTime;
 
             // Stops when the remaining offset points backward from the direction of travel.
-            if (Vector2.Dot(currentDirection, destination - transform.GetPosition2D() + deltaDistance) < 0)
+            if (Vector2.Dot(currentDirection, destination - (transform.GetPosition2D() + deltaDistance)) < 0)
             {
                 if (forceToBeInsideGraph)
                 {

@@ -51,15 +51,15 @@ public class ConstantRotation : MonoBehaviour
 
         if (RotateX)
         {
-            transform.Rotate(Xspeed, transform.localRotation.y, transform.localRotation.z * Time.deltaTime);
+            transform.Rotate(Xspeed * Time.deltaTime, transform.localRotation.y, transform.localRotation.z);
         }
 
         if (RotateY)
         {
-            transform.Rotate(transform.localRotation.x, Yspeed, transform.localRotation.z * Time.deltaTime);
+            transform.Rotate(transform.localRotation.x, Yspeed * Time.deltaTime, transform.localRotation.z);
         }
 
-        // Only the Z speed is scaled by Time.deltaTime, so Z turns Zspeed degrees per second.
+        // Each speed is scaled by Time.deltaTime, so each axis turns its speed in degrees per second.
         if (RotateZ)
         {
             transform.Rotate(transform.localRotation.x, transform.localRotation.y, Zspeed * Time.deltaTime);

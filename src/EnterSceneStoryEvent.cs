@@ -25,8 +25,8 @@ public class EnterSceneStoryEvent : StoryEvent
 
     public override void OnEventEnter()
     {
-        // Any non-null door name, empty included, marks the arrival as using a specific door.
-        if(otherSceneDoor != null)
+        // Any non-empty door name marks the arrival as using a specific door.
+        if(!string.IsNullOrEmpty(otherSceneDoor))
         {
             usingSpecDoor = true;
         }

@@ -195,7 +195,7 @@ public abstract class Interaction : SerialisationBehaviour
             HandleGavinItemTouchEnd();
             return;
         }
-        else if (GetType() != typeof(UseItemInteraction) || GetType() != typeof(EnterOtherSceneInteraction))
+        else if (GetType() != typeof(UseItemInteraction) && GetType() != typeof(EnterOtherSceneInteraction))
         {
             if (InventoryManager.instance.selectedItem != null
                 && OnUseItem(InventoryManager.instance.selectedItem))
@@ -259,7 +259,7 @@ public abstract class Interaction : SerialisationBehaviour
             shouldRunDenyDialogue = false;
         }
 
-        if (GetType() != typeof(UseItemInteraction) || GetType() != typeof(EnterOtherSceneInteraction))
+        if (GetType() != typeof(UseItemInteraction) && GetType() != typeof(EnterOtherSceneInteraction))
         {
             if (OnUseItem(InventoryManager.instance.selectedItem))
             {

@@ -43,7 +43,7 @@ public class InteractionStateStoryEvent : StoryEvent
     {
         foreach (var interaction in Interactions)
         {
-            if (interaction != null)
+            if (interaction.interaction != null)
             {
                 // Changes apply in the order clickable, active, carry, puzzle. CheckClickable runs
                 // after each one, so every check sees all changes made so far.

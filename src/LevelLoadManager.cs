@@ -22,13 +22,6 @@ public static class LevelLoadManager
 		if ( SerialisationManager.instance != null )
 		{
 			SerialisationManager.instance.UpdateSaveData();
-
-			// In a running game the slot remembers the level to continue from.
-			if ( SaveGameInfoHandler.instance != null && SaveGameInfoHandler.instance.hasCurrentSaveGame )
-			{
-				SaveGameInfoHandler.instance.currentLoadedLevel = levelName;
-				SaveGameInfoHandler.instance.Save();
-			}
 		}
 
 		SceneManager.LoadScene( levelName );

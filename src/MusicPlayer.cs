@@ -42,6 +42,8 @@ public class MusicPlayer : MonoBehaviour
 	public void Init( MusicMood mood )
 	{
 		this.mood = mood;
+		randomizedIndices.AddRange( System.Linq.Enumerable.Range( 0, mood.clips.Length ) );
+		randomizedIndices.FisherYatesShuffle();
 		musicEnabled = PlayerPrefs.GetInt( "MusicEnabled", 1 ) == 1 ? true : false;
 	}
 
@@ -52,6 +54,7 @@ public class MusicPlayer : MonoBehaviour
 		DontDestroyOnLoad( gameObject );
 		//Initialise AudioSources
 		nextEventTime = 0f;
+		volume = baseVolume;
 
 		for ( int i = 0; i < 2; i++ )
 		{
@@ -65,6 +68,7 @@ public class MusicPlayer : MonoBehaviour
 		float musicOnOffMultiplier = musicEnabled ? 1 : 0;
 		float desiredVolume = MusicController.playingInstance.MusicDucked ? duckedVolume : baseVolume;
 		volume = Mathf.SmoothDamp( volume, desiredVolume, ref duckVelocity, duckTime );
+		audioSources[1 - flip].volume = unmodifiedVolume * musicOnOffMultiplier * volume * mood.volume;
 	}
 
 	public void TurnOn()

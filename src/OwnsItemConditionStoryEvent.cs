@@ -56,7 +56,7 @@ public class OwnsItemConditionStoryEvent : StoryEvent
     public override void OnFastForward()
     {
         // Fast forward grants the item so later steps find it owned.
-        InventoryManager.instance.AddItemByName(itemName, true);
+        InventoryManager.instance.AddItemByName(itemName, CharacterNames.GetNameStringForCharacter(owningCharacter), true);
 
         manager.EndCurrentEvent(this);
     }

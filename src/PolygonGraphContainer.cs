@@ -37,6 +37,15 @@ public class PolygonGraphContainer : GraphProvider
         transform.position = new Vector3(transform.position.x, transform.position.y, 1000);
     }
 
+    void OnTouchEnd(OnTapData data)
+    {
+        Character character = CharacterManager.instance.interactiveCharacter;
+        if (character.mover.VarantsMove(data.worldPosition))
+        {
+            character.stateMachine.RunAction(new MoveToPointCharacterAction(character, data.worldPosition, true, false));
+        }
+    }
+
     void OnDrawGizmosSelected()
     {
         if (!AlwaysVisible)

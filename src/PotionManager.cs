@@ -118,13 +118,14 @@ public class PotionManager : SerialisationBehaviour
 
 	/// <summary>
 	/// Toggling the catalyst can complete a recipe on its own, so the recipes are checked again
-	/// right away.
+	/// right away and the flask shows the result.
 	/// </summary>
 	public void ToggleCatalystPart()
 	{
 		toggleCatalyst = !toggleCatalyst;
 
 		GeneratePotion();
+		UpdatePotionVisuals();
 		UpdatePotionSpeed();
 	}
 

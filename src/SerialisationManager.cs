@@ -6,8 +6,8 @@ using System.Text;
 /// <summary>
 /// Keeps the level data of the current save slot: one string per SerialisationBehaviour, all
 /// stored together in PlayerPrefs under the slot's name. The slot's name is read from
-/// PlayerPrefs "currentSaveGame" (written by SaveGameInfoHandler.LoadGame). Placed in a scene; the
-/// first one survives level loads and a later one removes itself.
+/// PlayerPrefs "currentSaveGame" (written by SaveGameInfoHandler.LoadGame). Placed in every level;
+/// the first one survives level loads and a later one removes itself.
 /// </summary>
 public class SerialisationManager : MonoBehaviour
 {
@@ -29,6 +29,13 @@ public class SerialisationManager : MonoBehaviour
 
 	void Awake()
 	{
+		// A scene with a save manager is a level to continue from (menus have none).
+		if ( SaveGameInfoHandler.instance != null && SaveGameInfoHandler.instance.hasCurrentSaveGame )
+		{
+			SaveGameInfoHandler.instance.currentLoadedLevel = SceneManager.GetActiveScene().name;
+			SaveGameInfoHandler.instance.Save();
+		}
+
 		if ( instance != null && instance != this )
 		{
 			Object.Destroy( this );
@@ -38,8 +45,20 @@ public class SerialisationManager : MonoBehaviour
 		instance = this;
 		DontDestroyOnLoad( gameObject );
 
+		ReadSlot();
+	}
+
+	/// <summary>
+	/// Follows the slot in PlayerPrefs "currentSaveGame" and reads its data; without a slot the data
+	/// in memory is kept.
+	/// </summary>
+	void ReadSlot()
+	{
 		currentSaveGameKey = PlayerPrefs.GetString( currentSaveGameNameKey, string.Empty );
-		LoadFile();
+		if ( currentSaveGameKey.Length > 0 )
+		{
+			LoadFile();
+		}
 	}
 
 	/// <summary>
@@ -69,6 +88,8 @@ public class SerialisationManager : MonoBehaviour
 	/// </summary>
 	public void UpdateSaveData()
 	{
+		// The menu may have chosen or reset a slot since this manager last saved: the stored slot wins.
+		ReadSlot();
 		for ( int i = behaviours.Count - 1; i >= 0; i-- )
 		{
 			if ( behaviours[i] == null )

@@ -16,7 +16,7 @@ public class SetCharacterMoveSpeedStoryEvent : StoryEvent {
 	}
 
 	public override void OnEventEnter(){
-		character.speed = speed;
+		character.walkSpeed = speed;
 
 		// A FootstepContainer must exist somewhere under the character.
 		footstepContainer = character.GetComponentInChildren<FootstepContainer>();

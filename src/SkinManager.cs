@@ -38,12 +38,14 @@ public class SkinManager : SerialisationBehaviour
     protected override void DeserialiseTokens(string[] tokens)
     {
         // Expects two tokens, Bertram's skin then Gavin's, in the order GetSerialisedString writes
-        // them.
+        // them; an empty one keeps the skin set in the inspector.
         storedBskin = tokens[0];
         storedGskin = tokens[1];
 
-        BertramSkin = storedBskin;
-        GavinSkin = storedGskin;
+        if (!string.IsNullOrEmpty(storedBskin))
+            BertramSkin = storedBskin;
+        if (!string.IsNullOrEmpty(storedGskin))
+            GavinSkin = storedGskin;
     }
 
     public override void GetSerialisedString(StringBuilder sb)

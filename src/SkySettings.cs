@@ -44,11 +44,6 @@ public class SkySettings : SerialisationBehaviour
                 cloudParticles.startSpeed = CloudSpeed;
                 cloudParticles.Play();
             }
-            else
-            {
-                // cloudParticles is null in this branch.
-                cloudParticles.Stop();
-            }
         }
         //sky section 
         skySprite = transform.Find("SkySprite").GetComponent<SpriteRenderer>();

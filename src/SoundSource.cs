@@ -78,11 +78,11 @@ public class SoundSource : SerialisationBehaviour
 					player.transform.position = transform.position;
                     isPlaying = true;
                     player.source.spread = spread;
+					player.PlayWithoutRelease(clip, volume, pitch);
 					// The resume offset is used once, then cleared so later plays start at the
 					// beginning.
 					player.source.time = playbackTime;
 					playbackTime = 0;
-					player.PlayWithoutRelease(clip, volume, pitch);
                     lastActivePlayer = player;
                     StartCoroutine(WaitThenReleasePlayer(player));
 
@@ -102,8 +102,8 @@ public class SoundSource : SerialisationBehaviour
 	IEnumerator WaitThenReleasePlayer(AudioPlayer player)
 	{
 		players.Add(player);
-		// Waits clip length divided by source pitch as read when the coroutine starts.
-		yield return new WaitForSeconds(player.source.clip.length / player.source.pitch);
+		// Waits the rest of the clip divided by source pitch as read when the coroutine starts.
+		yield return new WaitForSeconds((player.source.clip.length - player.source.time) / player.source.pitch);
 		players.Remove(player);
 		player.Release();
 	}

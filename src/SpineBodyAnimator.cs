@@ -44,9 +44,9 @@ public class SpineBodyAnimator : SerialisationBehaviour
 
     // Loop setting is copied from the SkeletonAnimation before the first animation starts.
     setLoop = skeletonAnim.loop;
-        // null means nothing was saved, so the inspector animation is used; an empty string means
-        // play nothing; otherwise the saved animation resumes.
-        if (cachedAnim == null)
+        // null or empty (as a save or the inspector leaves it) means nothing was saved, so the
+        // inspector animation is used; otherwise the saved animation resumes.
+        if (string.IsNullOrEmpty(cachedAnim))
         {
             Debug.Log("no cached anim found for " + transform.parent.name);
             animateCharacter(animLayer, animToPlay, setLoop);

@@ -142,8 +142,8 @@ public class TouchManager : SerialisationBehaviour
         }
         else if (currentClosestDirection == directionWheel.Length - 1)
         {
-            adjacentCounterClockwiseDirection = currentClosestDirection - 1;
-            adjacentClockwiseDirection = 0;
+            adjacentCounterClockwiseDirection = 0;
+            adjacentClockwiseDirection = currentClosestDirection - 1;
 
         }
         else

@@ -45,9 +45,7 @@ public class UseItemInteraction : Interaction
     void RightItemUsed(InventoryItem item)
     {
         this.item = item;
-        // The item is reported used here and again in OnSpeakDone, so ItemUsed is called twice.
-        InventoryManager.instance.ItemUsed(item);
-
+        // The item is reported used in OnSpeakDone, once the line has ended.
         OnReachedinteraction();
     }
 
@@ -77,8 +75,6 @@ public class UseItemInteraction : Interaction
         // The handler is added after RunAction, so it is only called if the speech ends later than
         // this call.
         speakAction.onDoneEvent += OnSpeakDone;
-
-        base.DoInteraction();
     }
     void OnSpeakDone()
     {

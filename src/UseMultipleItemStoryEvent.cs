@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Story step that walks character to walkDestination, then ends; doWalk must be called from
+/// Story step that walks character to the destination given to doWalk, then ends; doWalk must be called from
 /// outside to start it.
 /// </summary>
 public class UseMultipleItemStoryEvent : StoryEvent
@@ -68,8 +68,7 @@ public class UseMultipleItemStoryEvent : StoryEvent
             inputDisableToken = TouchManager.instance.disabledTokenCounter.AddToken();
         }
 
-        // Uses the walkDestination field; the destination parameter is not used.
-        MoveToPointCharacterAction walkAction = new MoveToPointCharacterAction(character, walkDestination, true, false);
+        MoveToPointCharacterAction walkAction = new MoveToPointCharacterAction(character, destination, true, false);
         walkAction.onDoneEvent += OnReachedDestination;
         character.stateMachine.RunAction(walkAction);
     }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Debug, Gizmos, Application, Resources, WWW, Handheld, AudioSettings, Social.
+// Stand-in for the Unity engine (UnityEngine): Debug, Gizmos, Application, Resources, WWW, Handheld, AudioSettings, Social (and UnityEngine.SocialPlatforms.IAchievement).
 using System;
 using System.IO;
 
@@ -154,5 +154,31 @@ namespace UnityEngine
             if (callback != null)
                 callback(true);
         }
+
+        /// <summary>The achievements recorded so far in this run (EngineHost.achievements), each completed.</summary>
+        public static void LoadAchievements(Action<SocialPlatforms.IAchievement[]> callback)
+        {
+            var list = new System.Collections.Generic.List<SocialPlatforms.IAchievement>();
+            foreach (string id in EngineHost.achievements)
+                list.Add(new SocialPlatforms.Achievement { id = id, percentCompleted = 100.0 });
+            callback(list.ToArray());
+        }
+    }
+}
+
+namespace UnityEngine.SocialPlatforms
+{
+    public interface IAchievement
+    {
+        string id { get; set; }
+        double percentCompleted { get; set; }
+        bool completed { get; }
+    }
+
+    internal class Achievement : IAchievement
+    {
+        public string id { get; set; }
+        public double percentCompleted { get; set; }
+        public bool completed { get { return percentCompleted >= 100.0; } }
     }
 }

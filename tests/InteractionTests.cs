@@ -1,0 +1,311 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using N = CharacterNames.NamedCharacter;
+
+public class Rec : MonoBehaviour
+{
+    public string log = "";
+    void OnTouchStart(OnTapData d) { log += "s"; }
+    void OnCircularSwipe(OnCircularSwipeData d) { log += d.direction.ToString()[0]; }
+    void OnTouchHold(OnTapData d) { log += "h"; }
+    void OnTouchEnd(OnTapData d) { log += "e"; }
+}
+
+public class No : InteractionCondition
+{
+    public override bool OnCheckInteraction() { return false; }
+}
+
+[Collection("Engine")]
+public class InteractionTests
+{
+    static Character B, G;
+    static InventoryManager Inv { get { return InventoryManager.instance; } }
+    static string Said { get { return DialogueManager.instance.currentLine; } }
+    static Character Who { get { return DialogueManager.instance.currentSpeaker; } }
+    static bool Locked { get { return TouchManager.instance.InputDisabled; } }
+
+    static Dialogue L(string text)
+    {
+        Dialogue d = ScriptableObject.CreateInstance<Dialogue>();
+        d.text = text;
+        d.duration = 0.3f;
+        return d;
+    }
+
+    static T P<T>(string name, float x, float y = 1) where T : Component
+    {
+        T c = new GameObject(name).AddComponent<T>();
+        c.transform.position = new Vector3(x, y, 0);
+        if (c is Interaction i)
+            i.wrongItemConversationMappings = new List<Interaction.Mapping>();
+        return c;
+    }
+
+    static SpeakInteraction Sp(string name, float x) { return P<SpeakInteraction>(name, x); }
+    static T F<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
+    static bool On(string name) { return F<Collider2D>(name).enabled; }
+
+    static void Room(System.Action props)
+    {
+        TestWorld.Begin();
+        TestWorld.Load("Room", () =>
+        {
+            Program.BuildCameras();
+            GameObject m = Program.BuildManagers("Bertram");
+            m.AddComponent<ConversationTimelineManager>();
+            m.AddComponent<InventoryGUIDeadHeadPanel>();
+            foreach (string k in new[] { "Key", "Coin", "Gavin" })
+            {
+                InventoryItem i = ScriptableObject.CreateInstance<InventoryItem>();
+                i.nameLocalisationKey = k;
+                i.defaultUseDialogue.Add(L(k + "?"));
+                i.defaultGavinUseDialogue.Add(L("G" + k));
+                m.GetComponent<InventoryManager>().items.Add(i);
+            }
+            Program.BuildFloor(new Vector2(-6, -4), new Vector2(6, -4), new Vector2(6, 3), new Vector2(-6, 3));
+            B = Program.BuildCharacter("Bertram", new Vector2(-4, -3));
+            G = Program.BuildCharacter("Gavin", new Vector2(-2, -3));
+            props();
+        });
+    }
+
+    static void S(float seconds) { TestWorld.Seconds(seconds); }
+
+    static void Ptr(float x, float y, bool held)
+    {
+        EngineHost.SetPointer(Camera.main.WorldToScreenPoint(new Vector3(x, y, 0)), held);
+        S(0.01f);
+    }
+
+    static void Tap(string name)
+    {
+        Program.Tap(GameObject.Find(name).transform.position);
+        S(0.01f);
+    }
+
+    static void Use(string key, string name)
+    {
+        S(0.4f);
+        Inv.SelectItem(key);
+        Tap(name);
+    }
+
+    static CharacterDialogueContainer Barks(params string[] names)
+    {
+        CharacterDialogueContainer box = G.gameObject.AddComponent<CharacterDialogueContainer>();
+        box.categories = names.Select(n => new CharacterDialogueContainer.Category { name = n, dialogues = new[] { L(n + "!"), L(n + "?") }.ToList() }).ToList();
+        return box;
+    }
+
+    [Fact]
+    public void TapInput()
+    {
+        Room(() =>
+        {
+            P<Rec>("Wheel", 0, 0).gameObject.AddComponent<BoxCollider2D>().size = new Vector2(6, 6);
+            F<Rec>("Wheel").gameObject.AddComponent<BoxCollider>();
+            P<SpeakInteraction>("Bell", 5, -2);
+            P<TouchPromptCircle>("BellHighlight", 0);
+        });
+        Rec wheel = F<Rec>("Wheel");
+        for (int a = 0; a >= -360; a -= 15)
+            Ptr(2 * Mathf.Cos(a * Mathf.Deg2Rad), 2 * Mathf.Sin(a * Mathf.Deg2Rad), true);
+        Ptr(0, 0, true); Ptr(0, 0, false);
+        Assert.Equal("scccche", wheel.log);
+        Ptr(2, 0, true); S(1.2f);
+        Assert.True(F<TouchPromptCircle>("BellHighlight").shown);
+        Ptr(2, 0, false);
+        wheel.log = "";
+        B.RunDialogue(L("Hm"));
+        Tap("Wheel");
+        Assert.True(wheel.log == "" && !DialogueManager.instance.IsRunningDialouge);
+        Tap("Wheel");
+        Assert.Equal("she", wheel.log);
+        Assert.Empty(EngineHost.errors);
+    }
+
+    [Fact]
+    public void TapToInteract()
+    {
+        StoryEventManager story = null;
+        Room(() =>
+        {
+            SpeakInteraction clock = Sp("Clock", -3);
+            clock.dialogue = L("Tick");
+            clock.walkToBeforeInteracting = true;
+            clock.pointToWalkToOffset = Vector2.down;
+            Sp("Gate", -5).conditions = new[] { P<No>("No", 0) };
+            InspectInteraction note = P<InspectInteraction>("Note", 0);
+            note.inspectPopup = P<InspectPopup>("Popup", 0);
+            PickUpItemInteraction key = P<SpriteRenderer>("Key", 2).gameObject.AddComponent<PickUpItemInteraction>();
+            key.itemNameLocalisationKey = "Key";
+            MoveToPointInteraction stairs = P<MoveToPointInteraction>("Stairs", 4);
+            stairs.pointToWalkToOffset = Vector2.down;
+            stairs.walkInteractionToActivate = P<MoveToPointInteraction>("Landing", 4, 2.5f);
+            stairs.walkInteractionToActivate.clickable = false;
+            story = Program.BuildStory("Story", new InteractionConditionStoryEvent { interaction = note });
+        });
+        Tap("Clock"); S(1.2f);
+        Assert.True(Said == "Tick" && (Vector2)B.transform.position == new Vector2(-3, 0));
+        S(0.4f); Tap("Gate"); Ptr(-1, -2, true); Ptr(-1, -2, false);
+        Assert.True(Said == null && !F<Interaction>("Gate").hasActivated);
+        Tap("Note");
+        Assert.True(GameObject.Find("Popup") != null && story.currentIndex == 0);
+        F<InspectPopup>("Popup").Close();
+        Tap("Key"); S(0.1f);
+        Assert.True(story.currentEvent == null && Inv.IsItemOwnedByCharacter("Key", "Bertram") && !F<Renderer>("Key").enabled);
+        Tap("Stairs");
+        Assert.True(Locked && !On("Landing"));
+        S(4);
+        Assert.True((Vector2)B.transform.position == new Vector2(4, 0) && On("Landing") && !Locked);
+        Assert.Empty(EngineHost.errors);
+    }
+
+    [Fact]
+    public void UseHeldItem()
+    {
+        StoryEventManager story = null;
+        Room(() =>
+        {
+            UseItemInteraction lockI = P<UseItemInteraction>("Lock", -3);
+            lockI.correctItemKey = "Key";
+            lockI.correctItemDialogue = L("Click");
+            SpeakInteraction chest = Sp("Chest", -1);
+            chest.wrongItemDialogueMappings.Add(new KeyDialogueMapping { key = "Coin", dialogue = L("No") });
+            Sp("Box", 1);
+            P<EnterOtherSceneInteraction>("Door", 5).otherSceneName = "Hall";
+            story = Program.BuildStory("Story", new UseItemStoryEvent { interaction = Sp("Altar", 3), itemName = new[] { "Coin" } });
+        });
+        EngineHost.RegisterScene("Hall", Program.BuildCameras);
+        Inv.AddItemByName("Key", true);
+        Use("Coin", "Altar"); S(0.01f);
+        Assert.True(story.currentEvent == null && Said == null && Inv.selectedItem == null);
+        Use("Coin", "Chest");
+        Assert.True(Said == "No" && Inv.selectedItem == null);
+        int heard = 0, done = 0;
+        F<Interaction>("Lock").onItemUsed += k => ++heard < 0;
+        F<Interaction>("Lock").onDoneEvent += () => done++;
+        Use("Coin", "Lock");
+        Assert.True(heard == 1 && Inv.selectedItem == null);
+        Use("Key", "Lock");
+        Assert.Equal("Click", Said);
+        S(0.4f);
+        Assert.True(done == 1 && !Inv.IsItemOwnedByCharacter("Key", "Bertram"));
+        CharacterManager.instance.SetInteractiveCharacter(G, false);
+        Use("Coin", "Box");
+        Assert.Equal("GCoin", Said);
+        Use("Coin", "Door"); S(0.01f);
+        Assert.Equal("Hall", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Empty(EngineHost.errors);
+    }
+
+    [Fact]
+    public void GavinAsAnItem()
+    {
+        Room(() =>
+        {
+            G.gameObject.AddComponent<SelectGavinInteraction>().dialogueContainer = Barks("SelectResponses", "DenyResponses");
+            Sp("Bell", 0).wrongItemDialogueMappings.Add(new KeyDialogueMapping { key = "Gavin", dialogue = L("Ring") });
+            P<EnterOtherSceneInteraction>("Door", 4);
+            Sp("Pot", 2);
+        });
+        Inv.items[2].defaultUseDialogue.Clear();
+        Tap("Gavin");
+        Assert.True(Inv.selectedItem.nameLocalisationKey == "Gavin" && Said[0] == 'S' && Who == G);
+        Tap("Bell");
+        Assert.True(Said == "Ring" && Who == B && Inv.selectedItem == null);
+        S(0.4f); Tap("Gavin"); Tap("Door");
+        Assert.True(Said[0] == 'S' && Inv.selectedItem == null);
+        Assert.Empty(EngineHost.errors);
+        S(0.4f); Tap("Gavin"); Tap("Pot");
+        Assert.True(Said[0] == 'D' && Who == G && Inv.selectedItem == null);
+    }
+
+    [Fact]
+    public void InventorySteps()
+    {
+        StoryEventManager story = null;
+        Room(() => story = Program.BuildStory("Story",
+            new GiveItemStoryEvent { itemKey = "Key" },
+            new GiveItemStoryEvent { itemKey = "Nope" },
+            new OwnsItemConditionStoryEvent { itemName = "Key", owningCharacter = N.Bertram },
+            new PassItemStoryEvent { itemKey = "Key", fromCharacter = N.Bertram, toCharacter = N.Gavin },
+            new OwnsItemConditionStoryEvent { itemName = "Coin", owningCharacter = N.Gavin },
+            new SuperItemGateStoryEvent { owningCharacter = N.Gavin, haveItems = new[] { "Key" }, notHaveItems = new[] { "Coin" } },
+            new TakeItemStoryEvent { itemName = "Key" },
+            new InventorySelectItemConditionEvent(),
+            new InventoryInteractionConditionStoryEvent(),
+            new GiveHeadPartStoryEvent { bodyPartIndex = 2 }));
+        S(0.1f);
+        Assert.True(story.currentIndex == 4 && Inv.IsItemOwnedByCharacter("Key", "Gavin"));
+        Assert.Equal(new[] { "InventoryManager: unknown item Nope" }, EngineHost.errors);
+        story.FastForward(); S(0.1f);
+        Assert.True(story.currentIndex == 5 && Inv.IsItemOwnedByCharacter("Coin", "Gavin"));
+        Inv.RemoveItemByName("Coin");
+        Assert.True(story.currentIndex == 7 && !Inv.IsItemOwnedByCharacter("Key", "Gavin"));
+        InventoryGUI.instance.SelectItem("Coin"); S(0.1f);
+        Assert.True(story.currentIndex == 8 && !InventoryGUIDeadHeadPanel.instance.opened);
+        InventoryGUI.instance.Open(); S(0.1f);
+        Assert.True(story.currentEvent == null && InventoryGUIDeadHeadPanel.instance.HasBodyPart(2));
+    }
+
+    [Fact]
+    public void InteractionStateSteps()
+    {
+        StoryEventManager story = null;
+        Room(() =>
+        {
+            Interaction[] i = "ABCDE".Select(n => (Interaction)Sp(n.ToString(), n - 'C')).ToArray();
+            i[0].clickable = i[2].activated = false;
+            P<TouchPromptCircle>("AHighlight", 0);
+            P<BoxCollider2D>("Click", 5, -1).gameObject.AddComponent<OnClickContinueStoryChain>();
+            story = Program.BuildStory("Story",
+                new InteractionClickStateStoryEvent { interaction = i[3], clickable = false },
+                new InteractionStateStoryEvent { Interactions = new[] {
+                    new InteractionStateStoryEvent.interactionToAffect { interaction = i[1], AffectActive = true },
+                    new InteractionStateStoryEvent.interactionToAffect { AffectClickable = true } } },
+                new MultipleInteractionActiveStateStoryEvent { ActivateInteractions = new[] { i[2] }, DeactivateInteractions = new[] { i[4], null } },
+                new MultipleInteractionClickStateStoryEvent { EnableInteractions = new[] { i[0] }, DisableInteractions = new Interaction[0] },
+                new InteractionConditionStoryEvent { interaction = i[0] },
+                new OnModularClickConditionStoryEvent { clickListener = F<OnClickContinueStoryChain>("Click") },
+                new HighlightSomeInteractionsStoryEvent { interactionsToHighlight = new[] { i[0] }, highlightTime = 0.5f },
+                new TriggerInspectStoryEvent { inspectPopup = P<InspectPopup>("Pop", 0) });
+        });
+        S(0.1f);
+        Assert.Equal(new[] { true, false, true, false, false }, "ABCDE".Select(n => On(n.ToString())));
+        Assert.Equal(4, story.currentIndex);
+        Tap("A"); Tap("Click");
+        Assert.True(story.currentIndex == 6 && F<TouchPromptCircle>("AHighlight").shown && !TouchManager.instance.inputEnabled);
+        S(0.8f);
+        Assert.True(!F<TouchPromptCircle>("AHighlight").shown && TouchManager.instance.inputEnabled);
+        F<InspectPopup>("Pop").Close();
+        Assert.Null(story.currentEvent);
+        Assert.Empty(EngineHost.errors);
+    }
+
+    [Fact]
+    public void Dialogue()
+    {
+        CharacterDialogueContainer box = null;
+        Room(() => box = Barks("AB"));
+        Assert.Equal("AB!AB?AB!", string.Concat("123".Select(n => { box.RunSequentialDialogue("AB"); return Said; })));
+
+        Conversation talk = ScriptableObject.CreateInstance<Conversation>();
+        foreach (string name in new[] { "Bertram", "Gavin" })
+        {
+            talk.timelines.Add(new ConversationTimeline { characterName = name });
+            talk.timelines.Last().events.Add(new ConversationTimelineEvent { dialogue = L(name), startTime = talk.LastTime + 0.2f, duration = 0.3f });
+        }
+        talk.AdjustTime(0.2f, 0.5f);
+        ConversationTimelineManager.instance.RunConversation(talk, null);
+        S(0.25f);
+        Assert.True(Said == "Bertram" && Who == B);
+        S(0.4f);
+        Assert.Null(Said);
+        S(0.6f);
+        Assert.True(Said == "Gavin" && Who == G);
+    }
+}
