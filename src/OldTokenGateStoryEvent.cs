@@ -52,7 +52,7 @@ public class OldTokenGateStoryEvent : StoryEvent
     /// </summary>
     public void DoContinue()
     {
-		if (HaveTokenContinue != null)
+		if (!string.IsNullOrEmpty(HaveTokenContinue))
 		{
 			if(TokenManager.instance.HasToken(HaveTokenContinue))
 			{
@@ -61,7 +61,7 @@ public class OldTokenGateStoryEvent : StoryEvent
 			}
 		}
 
-		if (DoNotHaveTokenContinue != null)
+		if (!string.IsNullOrEmpty(DoNotHaveTokenContinue))
 		{
 			if(!TokenManager.instance.HasToken(DoNotHaveTokenContinue))
 			{
@@ -71,12 +71,12 @@ public class OldTokenGateStoryEvent : StoryEvent
 
 
 		// When only the have-token is configured, having it is enough.
-		if(HaveContinue && DoNotHaveTokenContinue == null)
+		if(HaveContinue && string.IsNullOrEmpty(DoNotHaveTokenContinue))
 		{
 			manager.EndCurrentEvent(this);
 		}
 		// When only the not-have token is configured, lacking it is enough.
-		if(NotHaveContinue && HaveTokenContinue == null)
+		if(NotHaveContinue && string.IsNullOrEmpty(HaveTokenContinue))
 		{
 			manager.EndCurrentEvent(this);
 		}

@@ -73,6 +73,7 @@ public class TokenTests
             super = Program.BuildStory("Super", Wait(new[] { "a", "b" }, "lost", "cursed"), new GiveTokenStoryEvent { token = "superDone" });
             token = Program.BuildStory("Token", new TokenGateStoryEvent { haveTokens = new[] { "a" }, notHaveTokens = new string[0], giveTokenOnSuccess = "early" });
             Program.BuildStory("Old", new OldTokenGateStoryEvent { HaveTokenContinue = "a", DoNotHaveTokenContinue = "lost" }, new GiveTokenStoryEvent { token = "oldDone" });
+            Program.BuildStory("OldNot", new OldTokenGateStoryEvent { DoNotHaveTokenContinue = "cursed" }, new GiveTokenStoryEvent { token = "notCursed" });
         });
         TokenManager tokens = TokenManager.instance;
         AnimatorGiveTakeToken animation = tokens.GetComponent<AnimatorGiveTakeToken>();
@@ -80,6 +81,8 @@ public class TokenTests
         // The TokenGate checked on entry only, without "a": it moved on giving nothing.
         Assert.Null(token.currentEvent);
         Assert.False(tokens.HasToken("early"));
+        // An old gate with only a forbidden token opens while that token is missing.
+        Assert.True(tokens.HasToken("notCursed"));
 
         animation.GiveTokens = new[] { "lost", "a", "b", "a" };
         tokens.gameObject.SendMessage("GiveTheTokens");

@@ -25,7 +25,7 @@ namespace UnityEngine
         public static bool quit;
 
         /// <summary>Destroys every object (DontDestroyOnLoad ones too) and clears scenes, resources, input, time,
-        /// logs and the random seed; PlayerPrefs are read again from the data folder.</summary>
+        /// logs, the random seed and the other stand-ins' host settings; PlayerPrefs are read again from the data folder.</summary>
         public static void Reset()
         {
             World.Reset();
@@ -42,6 +42,12 @@ namespace UnityEngine
             achievements.Clear();
             movies.Clear();
             quit = false;
+            // The other stand-ins' host settings and records belong to the world too.
+            GooglePlayDownloader.isAndroid = false;
+            GooglePlayDownloader.expansionPath = null;
+            GooglePlayDownloader.fetchRequests = 0;
+            NGUITools.soundVolume = 1f;
+            SmtpRelay.sent.Clear();
             PlayerPrefs.Load();
         }
 

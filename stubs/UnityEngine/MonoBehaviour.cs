@@ -9,6 +9,11 @@ namespace UnityEngine
     {
         internal bool awoken, enableCalled, started, startQueued;
 
+        public MonoBehaviour()
+        {
+            Serializer.FillDefaults(this);
+        }
+
         public static void print(object message)
         {
             Debug.Log(message);
@@ -119,6 +124,11 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
+        public ScriptableObject()
+        {
+            Serializer.FillDefaults(this);
+        }
+
         public static T CreateInstance<T>() where T : ScriptableObject
         {
             return (T)CreateInstance(typeof(T));
