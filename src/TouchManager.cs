@@ -110,11 +110,11 @@ public class TouchManager : SerialisationBehaviour
         pointToTouch.z = 0;
         pointToTouch.Normalize();
 
-        float maxValue = 0;
+        float maxValue = -1;
 
         for (int i = 0; i < directionWheel.Length; i++)
         {
-            // Only directions with a positive dot product can be chosen.
+            // A press on the object's position itself (zero vector) picks direction 0.
             if (Vector3.Dot(pointToTouch, directionWheel[i]) > maxValue)
             {
                 maxValue = Vector3.Dot(pointToTouch, directionWheel[i]);

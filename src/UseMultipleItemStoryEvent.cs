@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Story step that walks character to the destination given to doWalk, then ends; doWalk must be called from
-/// outside to start it.
+/// Story step that waits until one of itemName is used on one of interactions; with walkBefore it walks character
+/// there through doWalk, then ends.
 /// </summary>
 public class UseMultipleItemStoryEvent : StoryEvent
 {
@@ -105,6 +105,29 @@ public class UseMultipleItemStoryEvent : StoryEvent
     public override void OnStart(StoryEventManager manager)
     {
         base.OnStart(manager);
+        foreach (Interaction interaction in interactions)
+        {
+            interaction.onItemUsed += itemStr => OnItemUsed(interaction, itemStr);
+        }
+    }
+
+    bool OnItemUsed(Interaction interaction, string itemStr)
+    {
+        if (manager.currentEvent != this || System.Array.IndexOf(itemName, itemStr) < 0)
+        {
+            return false;
+        }
+        currentInteraction = interaction;
+        if (walkBefore)
+        {
+            walkDestination = (Vector2)interaction.transform.position + interaction.pointToWalkToOffset;
+            doWalk(walkDestination);
+        }
+        else
+        {
+            Unlocked();
+        }
+        return true;
     }
 
     public override void OnRewind()

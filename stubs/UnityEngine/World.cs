@@ -178,20 +178,29 @@ namespace UnityEngine
             return c;
         }
 
+        /// <summary>The live list a component of this kind is kept in, or null.</summary>
+        static System.Collections.IList ListFor(Component c)
+        {
+            if (c is MonoBehaviour)
+                return behaviours;
+            if (c is Collider2D)
+                return colliders2D;
+            if (c is Collider)
+                return colliders3D;
+            if (c is AudioSource)
+                return audioSources;
+            if (c is Camera)
+                return cameras;
+            return null;
+        }
+
         static void Register(Component c)
         {
             if (c.gameObject.asset)
                 return;
-            if (c is MonoBehaviour mb)
-                behaviours.Add(mb);
-            else if (c is Collider2D c2)
-                colliders2D.Add(c2);
-            else if (c is Collider c3)
-                colliders3D.Add(c3);
-            else if (c is AudioSource a)
-                audioSources.Add(a);
-            else if (c is Camera cam)
-                cameras.Add(cam);
+            System.Collections.IList list = ListFor(c);
+            if (list != null)
+                list.Add(c);
             if (c is MonoBehaviour m)
             {
                 if (building > 0)
@@ -310,16 +319,9 @@ namespace UnityEngine
             objects.Remove(go);
             foreach (Component c in go.components)
             {
-                if (c is MonoBehaviour mb)
-                    behaviours.Remove(mb);
-                else if (c is Collider2D c2)
-                    colliders2D.Remove(c2);
-                else if (c is Collider c3)
-                    colliders3D.Remove(c3);
-                else if (c is AudioSource a)
-                    audioSources.Remove(a);
-                else if (c is Camera cam)
-                    cameras.Remove(cam);
+                System.Collections.IList list = ListFor(c);
+                if (list != null)
+                    list.Remove(c);
             }
             foreach (Transform child in go.transform.children)
                 MakeAsset(child.gameObject);
