@@ -16,11 +16,6 @@ public class ConversationTimelineManager : MonoBehaviour
     List<ConversationTimeline> pendingTimelines = new List<ConversationTimeline>();
     List<ConversationTimelineEvent> pendingEvents = new List<ConversationTimelineEvent>();
 
-    public bool IsRunningConversation
-    {
-        get { return conversation != null; }
-    }
-
     void Awake()
     {
         instance = this;

@@ -8,27 +8,14 @@ public class TweenPosition : MonoBehaviour
     public float duration = 1f;
 
     private float factor;
-    private float direction = 1f;
 
     void Update()
     {
-        factor = duration > 0f ? Mathf.Clamp01(factor + direction * Time.deltaTime / duration) : (direction > 0f ? 1f : 0f);
+        factor = duration > 0f ? Mathf.Clamp01(factor + Time.deltaTime / duration) : 1f;
         transform.localPosition = Vector3.Lerp(from, to, factor);
-        if ((direction > 0f && factor >= 1f) || (direction < 0f && factor <= 0f))
+        if (factor >= 1f)
         {
             enabled = false;
         }
-    }
-
-    public void PlayForward()
-    {
-        direction = 1f;
-        enabled = true;
-    }
-
-    public void PlayReverse()
-    {
-        direction = -1f;
-        enabled = true;
     }
 }

@@ -20,11 +20,9 @@ namespace UnityEngine
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public void SetInteger(string name, int value) { parameters[name] = value; }
         public void SetTrigger(string name) { parameters[name] = true; }
-        public void ResetTrigger(string name) { parameters.Remove(name); }
 
         public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && v is bool b && b; }
         public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
-        public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
     }
 
     public class Animation : Behaviour
@@ -47,7 +45,6 @@ namespace UnityEngine
         public string stringParameter = "";
         public int intParameter;
         public float floatParameter;
-        public string functionName = "";
         public float time;
     }
 }

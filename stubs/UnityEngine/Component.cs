@@ -96,10 +96,5 @@ namespace UnityEngine
                     World.EnabledChanged(mb);
             }
         }
-
-        public bool isActiveAndEnabled
-        {
-            get { return m_enabled && m_gameObject.activeInHierarchy; }
-        }
     }
 }

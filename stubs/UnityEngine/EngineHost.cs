@@ -117,12 +117,6 @@ namespace UnityEngine
                 Input.nextKeys.Remove(key);
         }
 
-        public static void SetScreen(int width, int height)
-        {
-            Screen.width = width;
-            Screen.height = height;
-        }
-
         public static void AddResource(string path, Object asset)
         {
             resources[path] = asset;

@@ -19,11 +19,6 @@ namespace UnityEngine
             Log(message);
         }
 
-        public static void LogWarning(object message)
-        {
-            EngineHost.logs.Add("Warning: " + message);
-        }
-
         public static void LogError(object message)
         {
             string text = message == null ? "Null" : message.ToString();

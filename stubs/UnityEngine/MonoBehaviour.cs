@@ -71,11 +71,6 @@ namespace UnityEngine
         {
             World.invokes.RemoveAll(i => i.owner == (object)this);
         }
-
-        public bool IsInvoking(string methodName)
-        {
-            return World.invokes.Exists(i => i.owner == (object)this && i.methodName == methodName);
-        }
     }
 
     public class YieldInstruction

@@ -54,11 +54,6 @@ namespace UnityEngine
             return name + " (" + GetType().FullName + ")";
         }
 
-        public int GetInstanceID()
-        {
-            return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)World.Instantiate(original, false, Vector3.zero, Quaternion.identity);

@@ -21,17 +21,10 @@ namespace UnityEngine
     {
         Material m_material;
         public string sortingLayerName = "Default";
-        public int sortingOrder;
 
         public Material material
         {
             get { return m_material ??= new Material { name = name }; }
-            set { m_material = value; }
-        }
-
-        public Material sharedMaterial
-        {
-            get { return material; }
             set { m_material = value; }
         }
     }
@@ -40,8 +33,6 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX;
-        public bool flipY;
     }
 
     public class MeshRenderer : Renderer
@@ -62,11 +53,6 @@ namespace UnityEngine
                 if (positions.Count > value)
                     positions.RemoveRange(value, positions.Count - value);
             }
-        }
-
-        public void SetVertexCount(int count)
-        {
-            positionCount = count;
         }
 
         public void SetPosition(int index, Vector3 position)
