@@ -1,6 +1,6 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static TestWorld;
 
 [Collection("Engine")]
 public class InteractionMoreTests
@@ -8,25 +8,6 @@ public class InteractionMoreTests
     static Character B;
     static InventoryManager Inv { get { return InventoryManager.instance; } }
     static string Said { get { return DialogueManager.instance.currentLine; } }
-
-    static Dialogue L(string text)
-    {
-        Dialogue d = ScriptableObject.CreateInstance<Dialogue>();
-        d.text = text;
-        d.duration = 0.3f;
-        return d;
-    }
-
-    static T P<T>(string name, float x, float y = 1) where T : Component
-    {
-        T c = new GameObject(name).AddComponent<T>();
-        c.transform.position = new Vector3(x, y, 0);
-        if (c is Interaction i)
-            i.wrongItemConversationMappings = new List<Interaction.Mapping>();
-        return c;
-    }
-
-    static T F<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
 
     static void Room(System.Action props)
     {
@@ -50,12 +31,6 @@ public class InteractionMoreTests
     }
 
     static void S(float seconds) { TestWorld.Seconds(seconds); }
-
-    static void Ptr(float x, float y, bool held)
-    {
-        EngineHost.SetPointer(Camera.main.WorldToScreenPoint(new Vector3(x, y, 0)), held);
-        S(0.01f);
-    }
 
     static void Tap(string name)
     {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestWorld;
 using N = CharacterNames.NamedCharacter;
 
 public class Rec : MonoBehaviour
@@ -27,25 +28,7 @@ public class InteractionTests
     static Character Who { get { return DialogueManager.instance.currentSpeaker; } }
     static bool Locked { get { return TouchManager.instance.InputDisabled; } }
 
-    static Dialogue L(string text)
-    {
-        Dialogue d = ScriptableObject.CreateInstance<Dialogue>();
-        d.text = text;
-        d.duration = 0.3f;
-        return d;
-    }
-
-    static T P<T>(string name, float x, float y = 1) where T : Component
-    {
-        T c = new GameObject(name).AddComponent<T>();
-        c.transform.position = new Vector3(x, y, 0);
-        if (c is Interaction i)
-            i.wrongItemConversationMappings = new List<Interaction.Mapping>();
-        return c;
-    }
-
     static SpeakInteraction Sp(string name, float x) { return P<SpeakInteraction>(name, x); }
-    static T F<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
     static bool On(string name) { return F<Collider2D>(name).enabled; }
 
     static void Room(System.Action props)
@@ -73,12 +56,6 @@ public class InteractionTests
     }
 
     static void S(float seconds) { TestWorld.Seconds(seconds); }
-
-    static void Ptr(float x, float y, bool held)
-    {
-        EngineHost.SetPointer(Camera.main.WorldToScreenPoint(new Vector3(x, y, 0)), held);
-        S(0.01f);
-    }
 
     static void Tap(string name)
     {

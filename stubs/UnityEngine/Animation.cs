@@ -3,18 +3,10 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// <summary>Keeps its parameters and the last state played.</summary>
+    /// <summary>Keeps its parameters.</summary>
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public float speed = 1f;
-
-        public string playingState { get; private set; }
-
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
-        {
-            playingState = stateName;
-        }
 
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
@@ -22,7 +14,6 @@ namespace UnityEngine
         public void SetTrigger(string name) { parameters[name] = true; }
 
         public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && v is bool b && b; }
-        public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
     }
 
     public class Animation : Behaviour

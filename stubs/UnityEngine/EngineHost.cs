@@ -13,7 +13,7 @@ namespace UnityEngine
         public static readonly List<string> achievements = new List<string>();
         public static readonly List<string> movies = new List<string>();
 
-        /// <summary>Layer names for LayerMask.NameToLayer/GetMask; the host may add its own.</summary>
+        /// <summary>Layer names for LayerMask.NameToLayer; the host may add its own.</summary>
         public static readonly Dictionary<string, int> layers = new Dictionary<string, int>
         {
             { "Default", 0 }, { "TransparentFX", 1 }, { "Ignore Raycast", 2 }, { "Water", 4 }, { "UI", 5 }

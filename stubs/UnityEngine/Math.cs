@@ -19,7 +19,6 @@ namespace UnityEngine
         public static Vector2 one { get { return new Vector2(1, 1); } }
         public static Vector2 up { get { return new Vector2(0, 1); } }
         public static Vector2 down { get { return new Vector2(0, -1); } }
-        public static Vector2 left { get { return new Vector2(-1, 0); } }
         public static Vector2 right { get { return new Vector2(1, 0); } }
 
         public float sqrMagnitude { get { return x * x + y * y; } }
@@ -41,14 +40,6 @@ namespace UnityEngine
 
         public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
         public static float Dot(Vector2 a, Vector2 b) { return a.x * b.x + a.y * b.y; }
-        public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-
-        public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta)
-        {
-            Vector2 d = target - current;
-            float m = d.magnitude;
-            return m <= maxDistanceDelta || m == 0 ? target : current + d / m * maxDistanceDelta;
-        }
 
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
@@ -95,7 +86,6 @@ namespace UnityEngine
         public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
         public static Vector3 right { get { return new Vector3(1, 0, 0); } }
         public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
-        public static Vector3 back { get { return new Vector3(0, 0, -1); } }
 
         public float sqrMagnitude { get { return x * x + y * y + z * z; } }
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
@@ -123,13 +113,6 @@ namespace UnityEngine
         public static Vector3 ClampMagnitude(Vector3 v, float maxLength)
         {
             return v.sqrMagnitude > maxLength * maxLength ? v.normalized * maxLength : v;
-        }
-
-        public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-        {
-            Vector3 d = target - current;
-            float m = d.magnitude;
-            return m <= maxDistanceDelta || m == 0 ? target : current + d / m * maxDistanceDelta;
         }
 
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
@@ -243,7 +226,6 @@ namespace UnityEngine
     {
         public const float PI = (float)Math.PI;
         public const float Infinity = float.PositiveInfinity;
-        public const float NegativeInfinity = float.NegativeInfinity;
         public const float Deg2Rad = PI / 180f;
         public const float Rad2Deg = 180f / PI;
 
@@ -258,8 +240,6 @@ namespace UnityEngine
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Cos(float f) { return (float)Math.Cos(f); }
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
-        public static float Sign(float f) { return f >= 0 ? 1f : -1f; }
-        public static float Floor(float f) { return (float)Math.Floor(f); }
         public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
         public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
 
@@ -270,11 +250,6 @@ namespace UnityEngine
         public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
         public static float Clamp01(float value) { return value < 0 ? 0 : value > 1 ? 1 : value; }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-
-        public static float MoveTowards(float current, float target, float maxDelta)
-        {
-            return Math.Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
-        }
 
         public static bool Approximately(float a, float b)
         {
@@ -345,8 +320,6 @@ namespace UnityEngine
         public static Color magenta { get { return new Color(1, 0, 1, 1); } }
         public static Color cyan { get { return new Color(0, 1, 1, 1); } }
         public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
-        public static Color gray { get { return grey; } }
-        public static Color clear { get { return new Color(0, 0, 0, 0); } }
 
         public static Color Lerp(Color x, Color y, float t)
         {
@@ -397,14 +370,6 @@ namespace UnityEngine
         public float yMin { get { return y; } }
         public float xMax { get { return x + width; } }
         public float yMax { get { return y + height; } }
-        public Vector2 position { get { return new Vector2(x, y); } }
-        public Vector2 size { get { return new Vector2(width, height); } }
-        public Vector2 center { get { return new Vector2(x + width / 2f, y + height / 2f); } }
-
-        public bool Contains(Vector2 p)
-        {
-            return p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
-        }
 
         public bool Overlaps(Rect other)
         {
@@ -426,12 +391,6 @@ namespace UnityEngine
         public Vector3 size { get { return extents * 2f; } set { extents = value * 0.5f; } }
         public Vector3 min { get { return center - extents; } }
         public Vector3 max { get { return center + extents; } }
-
-        public bool Contains(Vector3 p)
-        {
-            Vector3 lo = min, hi = max;
-            return p.x >= lo.x && p.x <= hi.x && p.y >= lo.y && p.y <= hi.y && p.z >= lo.z && p.z <= hi.z;
-        }
 
         public bool Intersects(Bounds o)
         {
@@ -619,18 +578,6 @@ namespace UnityEngine
         public static int NameToLayer(string layerName)
         {
             return EngineHost.layers.TryGetValue(layerName, out int layer) ? layer : -1;
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string n in layerNames)
-            {
-                int layer = NameToLayer(n);
-                if (layer >= 0)
-                    mask |= 1 << layer;
-            }
-            return mask;
         }
     }
 }

@@ -112,7 +112,6 @@ namespace UnityEngine
         public string url { get; private set; }
         public string error { get; private set; }
         public bool isDone { get { return Time.frameCount >= doneFrame; } }
-        public float progress { get { return isDone ? 1f : 0f; } }
         public override bool keepWaiting { get { return !isDone; } }
 
         public static WWW LoadFromCacheOrDownload(string url, int version)

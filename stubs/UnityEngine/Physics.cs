@@ -163,24 +163,6 @@ namespace UnityEngine
     {
         List<Vector2[]> paths = new List<Vector2[]> { new Vector2[0] };
 
-        public Vector2[] points
-        {
-            get { return paths[0]; }
-            set { paths[0] = value; }
-        }
-
-        public int pathCount
-        {
-            get { return paths.Count; }
-            set
-            {
-                while (paths.Count < value)
-                    paths.Add(new Vector2[0]);
-                if (paths.Count > value)
-                    paths.RemoveRange(value, paths.Count - value);
-            }
-        }
-
         public Vector2[] GetPath(int index)
         {
             return (Vector2[])paths[index].Clone();
@@ -188,8 +170,8 @@ namespace UnityEngine
 
         public void SetPath(int index, Vector2[] points)
         {
-            if (index >= paths.Count)
-                pathCount = index + 1;
+            while (paths.Count <= index)
+                paths.Add(new Vector2[0]);
             paths[index] = (Vector2[])points.Clone();
         }
 
@@ -225,7 +207,6 @@ namespace UnityEngine
     public static class Physics
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
-        public const int AllLayers = ~0;
 
         static readonly HashSet<(Collider, Collider)> contacts3D = new HashSet<(Collider, Collider)>();
         static readonly HashSet<(Collider2D, Collider2D)> contacts2D = new HashSet<(Collider2D, Collider2D)>();
@@ -287,19 +268,20 @@ namespace UnityEngine
         /// <summary>Once a frame: Enter/Stay/Exit for overlapping pairs where at least one is a trigger.</summary>
         internal static void UpdateTriggers()
         {
-            Pairs(World.colliders3D, contacts3D, (a, b) => a.bounds.Intersects(b.bounds), "OnTriggerEnter", "OnTriggerStay", "OnTriggerExit");
-            Pairs(World.colliders2D, contacts2D, Overlap2D, "OnTriggerEnter2D", "OnTriggerStay2D", "OnTriggerExit2D");
+            Pairs(World.colliders3D, contacts3D, (a, b, x, y) => x.Intersects(y), "OnTriggerEnter", "OnTriggerStay", "OnTriggerExit");
+            Pairs(World.colliders2D, contacts2D, (a, b, x, y) => Overlap2D(a, b), "OnTriggerEnter2D", "OnTriggerStay2D", "OnTriggerExit2D");
         }
 
+        /// <summary>Pairs has already found their bounds overlapping in x and y; two circles are tested exactly.</summary>
         static bool Overlap2D(Collider2D a, Collider2D b)
         {
             if (a is CircleCollider2D ca && b is CircleCollider2D cb)
                 return Vector2.Distance(ca.transform.TransformPoint(ca.offset), cb.transform.TransformPoint(cb.offset)) <= ca.worldRadius + cb.worldRadius;
-            Bounds x = a.bounds, y = b.bounds;
-            return x.min.x <= y.max.x && x.max.x >= y.min.x && x.min.y <= y.max.y && x.max.y >= y.min.y;
+            return true;
         }
 
-        static void Pairs<T>(List<T> all, HashSet<(T, T)> contacts, Func<T, T, bool> overlap, string enter, string stay, string exit) where T : Behaviour
+        /// <summary>overlap gets the pair and their bounds, which overlap in x and y.</summary>
+        static void Pairs<T>(List<T> all, HashSet<(T, T)> contacts, Func<T, T, Bounds, Bounds, bool> overlap, string enter, string stay, string exit) where T : Behaviour
         {
             if (contacts.Count == 0 && !all.Exists(c => IsTrigger(c) && Usable(c)))
                 return;
@@ -327,7 +309,7 @@ namespace UnityEngine
                     if (bi.min.x > bj.max.x || bi.max.x < bj.min.x || bi.min.y > bj.max.y || bi.max.y < bj.min.y)
                         continue;
                     (T, T) pair = i < j ? (live[i], live[j]) : (live[j], live[i]);
-                    if (overlap(pair.Item1, pair.Item2))
+                    if (overlap(pair.Item1, pair.Item2, bi, bj))
                         now.Add(pair);
                 }
             }
@@ -379,7 +361,6 @@ namespace UnityEngine
     public static class Physics2D
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
-        public const int AllLayers = ~0;
 
         /// <summary>The nearest enabled 2D collider along the ray, on a layer in the mask.</summary>
         public static RaycastHit2D GetRayIntersection(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
@@ -402,14 +383,6 @@ namespace UnityEngine
                 }
             }
             return hit;
-        }
-
-        public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers)
-        {
-            foreach (Collider2D c in World.colliders2D)
-                if (Physics.Usable(c) && (layerMask & (1 << c.gameObject.layer)) != 0 && c.OverlapPoint(point))
-                    return c;
-            return null;
         }
     }
 }

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     /// <summary>
     /// Kept in memory and rewritten to persistentDataPath/PlayerPrefs.txt at every change; without a data path
-    /// (the default) nothing is written. File lines: type letter (i, f, s), TAB, escaped key, TAB, escaped value.
+    /// (the default) nothing is written. File lines: type letter (i, s), TAB, escaped key, TAB, escaped value.
     /// </summary>
     public static class PlayerPrefs
     {
@@ -28,18 +28,12 @@ namespace UnityEngine
             return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         }
 
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
 
         public static bool HasKey(string key)
@@ -53,7 +47,7 @@ namespace UnityEngine
             Save();
         }
 
-        public static void Save()
+        static void Save()
         {
             string file = FilePath;
             if (file == null)
@@ -61,8 +55,8 @@ namespace UnityEngine
             var sb = new StringBuilder();
             foreach (KeyValuePair<string, object> pair in values)
             {
-                char type = pair.Value is int ? 'i' : pair.Value is float ? 'f' : 's';
-                string text = pair.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : System.Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
+                char type = pair.Value is int ? 'i' : 's';
+                string text = System.Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
                 sb.Append(type).Append('\t').Append(Escape(pair.Key)).Append('\t').Append(Escape(text)).Append('\n');
             }
             Directory.CreateDirectory(Path.GetDirectoryName(file));
@@ -84,8 +78,6 @@ namespace UnityEngine
                 string key = Unescape(parts[1]), text = Unescape(parts[2]);
                 if (parts[0] == "i")
                     values[key] = int.Parse(text, CultureInfo.InvariantCulture);
-                else if (parts[0] == "f")
-                    values[key] = float.Parse(text, CultureInfo.InvariantCulture);
                 else
                     values[key] = text;
             }

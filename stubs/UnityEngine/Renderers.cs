@@ -43,18 +43,6 @@ namespace UnityEngine
     {
         readonly List<Vector3> positions = new List<Vector3> { Vector3.zero, Vector3.zero };
 
-        public int positionCount
-        {
-            get { return positions.Count; }
-            set
-            {
-                while (positions.Count < value)
-                    positions.Add(Vector3.zero);
-                if (positions.Count > value)
-                    positions.RemoveRange(value, positions.Count - value);
-            }
-        }
-
         public void SetPosition(int index, Vector3 position)
         {
             positions[index] = position;

@@ -8,7 +8,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get { return (float)m_time; } }
-        public static float unscaledTime { get { return (float)m_unscaledTime; } }
         public static float realtimeSinceStartup { get { return (float)m_unscaledTime; } }
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
