@@ -476,13 +476,14 @@ public abstract class Interaction : SerialisationBehaviour
 
     override protected void DeserialiseTokens(string[] tokens)
     {
-        // Token order must match GetSerialisedString. The puzzle and carry flags are written at
-        // positions 5 and 6 but are not read back here.
+        // Token order must match GetSerialisedString.
         hasActivated = SerialisationUtility.DeserialiseBool(tokens[0]);
         clickable = SerialisationUtility.DeserialiseBool(tokens[1]);
         interactedWithOnce = SerialisationUtility.DeserialiseBool(tokens[2]);
         activated = SerialisationUtility.DeserialiseBool(tokens[3]);
         CanClick = SerialisationUtility.DeserialiseBool(tokens[4]);
+        PuzzleActiveState = SerialisationUtility.DeserialiseBool(tokens[5]);
+        CarryActiveState = SerialisationUtility.DeserialiseBool(tokens[6]);
     }
 
     /// <summary>

@@ -175,4 +175,26 @@ public class InteractionMoreTests
         Assert.True(story.currentEvent == null && popupT.childCount == 0 && !F<Hint>("Hint").hintObject.activeSelf);
         Assert.Empty(EngineHost.errors);
     }
+
+    [Fact]
+    public void PuzzleAndCarryStatesSetByTheStoryComeBackAfterAReload()
+    {
+        Begin();
+        Load(Program.roomScene, () =>
+        {
+            Program.BuildRoom();
+            InteractionStateStoryEvent step = new InteractionStateStoryEvent();
+            step.Interactions = new[] { new InteractionStateStoryEvent.interactionToAffect
+            {
+                interaction = F<Interaction>(Program.itemKey), AffectPuzzle = true, AffectCarry = true
+            } };
+            Program.BuildStory("States", step, new UpdateSaveDataStoryEvent());
+        });
+        S(0.2f);
+        LevelLoadManager.LoadLevel(Program.roomScene);
+        S(0.2f);
+        Interaction key = F<Interaction>(Program.itemKey);
+        Assert.True(!key.PuzzleActiveState && !key.CarryActiveState && !F<Collider2D>(Program.itemKey).enabled);
+        Assert.Empty(EngineHost.errors);
+    }
 }
