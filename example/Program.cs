@@ -145,7 +145,8 @@ public static class Program
     }
 
     /// <summary>
-    /// The save manager and the managers the scripts look up, with the given active character.
+    /// The save manager and the managers the scripts look up, with the given active character, and
+    /// the inventory panel's item grid with its placeholder item widget.
     /// </summary>
     public static GameObject BuildManagers(string activeCharacter)
     {
@@ -153,7 +154,8 @@ public static class Program
         GameObject managers = new GameObject("Managers");
         managers.AddComponent<TokenManager>();
         managers.AddComponent<InventoryManager>();
-        managers.AddComponent<InventoryGUI>();
+        new GameObject("ItemGrid");
+        managers.AddComponent<InventoryGUI>().itemPrefab = EngineHost.MakePrefab(new GameObject("ItemWidget")).AddComponent<InventoryGUIItem>();
         managers.AddComponent<HighlightManager>();
         managers.AddComponent<DialogueManager>();
         managers.AddComponent<CharacterManager>().StandardInteractiveCharacter = activeCharacter;

@@ -144,7 +144,7 @@ public class CharacterMover : SerialisationBehaviour
                 List<Vector2> path = pathfinder.GetPath( currentPos, destination );
                 yield return StartCoroutine(FollowPath(path, destination, isRunning));
             }
-            // Snaps exactly onto the target, which the frame steps stop just short of.
+            // Snaps exactly onto the target to remove overshoot from frame steps.
             transform.SetPosition2D(destination);
             character.lastActivePosition = transform.position;
             yield return 0;
@@ -249,6 +249,9 @@ public class CharacterMover : SerialisationBehaviour
             Debug.DrawLine(path[i], path[i + 1], Color.red, 3);
             yield return StartCoroutine(MoveToPoint(path[i], path[i + 1]));
         }
+        // Snaps onto the last point, as MoveTo does, to remove the overshoot of the frame steps.
+        transform.SetPosition2D(path[path.Length - 1]);
+        character.lastActivePosition = transform.position;
         isMoving = false;
         if (callback != null)
             callback();
@@ -283,7 +286,7 @@ public class CharacterMover : SerialisationBehaviour
             Vector2 deltaDistance = currentDirection * speed * modification * Time.deltaTime;
 
             // Stops when the remaining offset points backward from the direction of travel.
-            if (Vector2.Dot(currentDirection, destination - (transform.GetPosition2D() + deltaDistance)) < 0)
+            if (Vector2.Dot(currentDirection, destination - transform.GetPosition2D() + deltaDistance) < 0)
             {
                 if (forceToBeInsideGraph)
                 {

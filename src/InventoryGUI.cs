@@ -17,6 +17,13 @@ public class InventoryGUI : MonoBehaviour
     /// </summary>
     public GameObject panel;
 
+    /// <summary>
+    /// The widget made under "ItemGrid" for each item the current character holds.
+    /// </summary>
+    public InventoryGUIItem itemPrefab;
+
+    Transform itemGrid;
+
     public bool opened { get; private set; }
 
     TokenCounter hideCounter = new TokenCounter();
@@ -31,6 +38,39 @@ public class InventoryGUI : MonoBehaviour
         instance = this;
     }
 
+    /// <summary>
+    /// The grid is found while the panel is shown, as it is at the start of the scene.
+    /// </summary>
+    void Start()
+    {
+        itemGrid = GameObject.Find("ItemGrid").transform;
+        InventoryManager.instance.checkItemsUpdate += UpdateItems;
+    }
+
+    /// <summary>
+    /// Replaces the grid's widgets with one per item of the current inventory. Until the
+    /// characters have started there is no current inventory; Open fills the grid then.
+    /// </summary>
+    void UpdateItems()
+    {
+        if (string.IsNullOrEmpty(InventoryManager.instance.currentInventory))
+        {
+            return;
+        }
+        foreach (InventoryGUIItem shown in itemGrid.GetComponentsInChildren<InventoryGUIItem>(true))
+        {
+            // Taken out of the grid at once, as Destroy waits for the end of the frame.
+            shown.transform.parent = null;
+            Destroy(shown.gameObject);
+        }
+        foreach (InventoryItem item in InventoryManager.instance.GetInventory(InventoryManager.instance.currentInventory))
+        {
+            InventoryGUIItem widget = Instantiate(itemPrefab);
+            widget.transform.parent = itemGrid;
+            widget.itemKey = item.nameLocalisationKey;
+        }
+    }
+
     public void Open()
     {
         if (hidden)
@@ -38,6 +78,7 @@ public class InventoryGUI : MonoBehaviour
             return;
         }
         opened = true;
+        UpdateItems();
         if (onInventoryOpen != null)
         {
             onInventoryOpen();

@@ -76,7 +76,7 @@ public class MusicPlayer : MonoBehaviour
 		// Stab moods start at full level straight away. Other moods fade in along fadeCurve.
 		if ( mood.isStab )
 		{
-			SetVolume( baseVolume );
+			SetVolume( 1 );
 		}
 		else
 		{

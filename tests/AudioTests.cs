@@ -161,8 +161,9 @@ public class AudioTests
         {
             Assert.Equal("abc", string.Concat(heard.Substring(i, 3).OrderBy(c => c)));
         }
+        MusicController.playingInstance.MusicDucked = false;
         TestWorld.Seconds(2.1f);
-        Assert.InRange(Playing("Sting").Single().volume, 0.12f, 0.16f);
+        Assert.Equal(0.6f * 0.5f, Playing("Sting").Single().volume, 3);
         Assert.Equal(5, psai.net.PsaiCore.Instance.themeId);
         TestWorld.Seconds(2.1f);
         Assert.Empty(Playing("Calm"));

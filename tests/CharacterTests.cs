@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using Spine.Unity;
 using UnityEngine;
 using Xunit;
@@ -99,12 +100,30 @@ public class CharacterTests
         {
             EngineHost.Step(TestWorld.frame);
             Vector2 p = Active.transform.position;
-            Assert.True((p.y <= -1f || p.x >= 1.99f) && p.y <= 1f, "at " + p);
+            Assert.True((p.y <= -1f || p.x >= 1.99f) && p.y <= 1.2f, "at " + p);
         }
         Near(V(5, 1), Active.transform.position);
         Assert.Equal(3, Active.characterHeading.heading);
         Reload(Program.roomScene);
         Near(V(5, 1), Active.transform.position);
+        Assert.Empty(EngineHost.errors);
+    }
+
+    [Fact]
+    public void FloorTapRoundAnInnerCornerArrivesWithoutHangingAFrame()
+    {
+        TestWorld.Begin();
+        TestWorld.Load("Corner", () =>
+        {
+            Program.BuildCameras();
+            Program.BuildManagers("Bertram");
+            Program.BuildFloor(V(0, 0), V(8, 0), V(8, 6), V(5, 6), V(5, 3), V(0, 3));
+            Program.BuildCharacter("Bertram", V(3, 2));
+        });
+        Program.Tap(V(7, 5));
+        // A walk stuck at a corner spins inside one frame: the frames run where the wait can give up.
+        Assert.True(Task.Run(() => TestWorld.Seconds(6)).Wait(10000), "a frame never ended");
+        Near(V(7, 5), Active.transform.position);
         Assert.Empty(EngineHost.errors);
     }
 

@@ -180,6 +180,29 @@ public class InteractionTests
     }
 
     [Fact]
+    public void InventoryPanelShowsTheItemsHeldAndItsWidgetSelectsTheItemToUse()
+    {
+        Room(() =>
+        {
+            P<SpriteRenderer>("Key", 2).gameObject.AddComponent<PickUpItemInteraction>().itemNameLocalisationKey = "Key";
+            Sp("Lock", -3);
+        });
+        InventoryGUIItem[] Shown() { return GameObject.Find("ItemGrid").GetComponentsInChildren<InventoryGUIItem>(); }
+        string used = null;
+        F<Interaction>("Lock").onItemUsed += k => (used = k) != null;
+        Tap("Key"); S(0.4f);
+        InventoryGUI.instance.Open();
+        Assert.Equal("Key", Shown().Single().itemKey);
+        Shown()[0].SendMessage("OnClick");
+        Tap("Lock");
+        Assert.Equal("Key", used);
+        Inv.AddItemByName("Coin", "Gavin", true);
+        CharacterManager.instance.SetInteractiveCharacter(G, false);
+        Assert.Equal("Coin", Shown().Single().itemKey);
+        Assert.Empty(EngineHost.errors);
+    }
+
+    [Fact]
     public void GavinAsAnItem()
     {
         Room(() =>

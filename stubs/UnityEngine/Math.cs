@@ -251,47 +251,42 @@ namespace UnityEngine
         public static float Clamp01(float value) { return value < 0 ? 0 : value > 1 ? 1 : value; }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 
+        /// <summary>Equal within float rounding: a few steps of a float's precision at the larger value (at least 1).</summary>
         public static bool Approximately(float a, float b)
         {
-            return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), 1.1754944e-38f * 8);
+            float scale = Math.Max(1f, Math.Max(Math.Abs(a), Math.Abs(b)));
+            return Math.Abs(a - b) <= scale * 5e-7f;
         }
 
-        public static float Repeat(float t, float length)
-        {
-            return Clamp(t - (float)Math.Floor(t / length) * length, 0, length);
-        }
-
+        /// <summary>A triangle wave: 0 up to length and back to 0 as t grows by twice length.</summary>
         public static float PingPong(float t, float length)
         {
-            t = Repeat(t, length * 2f);
-            return length - Math.Abs(t - length);
+            float period = 2f * length;
+            float phase = t % period;
+            if (phase < 0)
+                phase += period;
+            return phase <= length ? phase : period - phase;
         }
 
+        /// <summary>
+        /// Moves current towards target as a critically damped spring, solved exactly over this
+        /// frame's time; it settles in about smoothTime and never passes the target.
+        /// </summary>
         public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
         {
-            return SmoothDamp(current, target, ref currentVelocity, smoothTime, Infinity, Time.deltaTime);
-        }
-
-        public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
-        {
-            smoothTime = Math.Max(0.0001f, smoothTime);
-            float omega = 2f / smoothTime;
-            float x = omega * deltaTime;
-            float exp = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
-            float change = current - target;
-            float originalTo = target;
-            float maxChange = maxSpeed * smoothTime;
-            change = Clamp(change, -maxChange, maxChange);
-            target = current - change;
-            float temp = (currentVelocity + omega * change) * deltaTime;
-            currentVelocity = (currentVelocity - omega * temp) * exp;
-            float output = target + (change + temp) * exp;
-            if (originalTo - current > 0f == output > originalTo)
+            double dt = Time.deltaTime;
+            double stiffness = 2.0 / Math.Max(smoothTime, 1e-4f);
+            double offset = current - target;
+            double drive = currentVelocity + stiffness * offset;
+            double decay = Math.Exp(-stiffness * dt);
+            double nextOffset = (offset + drive * dt) * decay;
+            if (offset * nextOffset < 0)
             {
-                output = originalTo;
-                currentVelocity = (output - originalTo) / deltaTime;
+                currentVelocity = 0;
+                return target;
             }
-            return output;
+            currentVelocity = (float)((currentVelocity - stiffness * drive * dt) * decay);
+            return target + (float)nextOffset;
         }
     }
 
