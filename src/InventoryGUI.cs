@@ -53,7 +53,8 @@ public class InventoryGUI : MonoBehaviour
     /// </summary>
     void UpdateItems()
     {
-        if (string.IsNullOrEmpty(InventoryManager.instance.currentInventory))
+        string owner = InventoryManager.instance.currentInventory;
+        if (string.IsNullOrEmpty(owner))
         {
             return;
         }
@@ -63,7 +64,7 @@ public class InventoryGUI : MonoBehaviour
             shown.transform.parent = null;
             Destroy(shown.gameObject);
         }
-        foreach (InventoryItem item in InventoryManager.instance.GetInventory(InventoryManager.instance.currentInventory))
+        foreach (InventoryItem item in InventoryManager.instance.GetInventory(owner))
         {
             InventoryGUIItem widget = Instantiate(itemPrefab);
             widget.transform.parent = itemGrid;
