@@ -40,11 +40,16 @@ public class AudioPlayer : MonoBehaviour
 		// Cancels a pending release from an earlier play so it cannot return the player mid-clip.
 		StopAllCoroutines();
 
-		unmodifiedVolume = source.volume;
+		// Update leaves the source's volume scaled by the sound setting; only a volume set on the
+		// source since then is taken as the new unscaled volume.
+		if (source.volume != NGUITools.soundVolume * unmodifiedVolume)
+		{
+			unmodifiedVolume = source.volume;
+		}
 		source.Play();
-		// Release delay is clip length times pitch; for example, a 2 s clip at pitch 1.5 waits 3
-		// s.
-		StartCoroutine(_WaitThenRelease(source.clip.length * source.pitch));
+		// Release delay is clip length divided by pitch; for example, a 3 s clip at pitch 1.5 waits
+		// 2 s.
+		StartCoroutine(_WaitThenRelease(source.clip.length / source.pitch));
 	}
 
 	/// <summary>
@@ -70,7 +75,7 @@ public class AudioPlayer : MonoBehaviour
 		source.volume = volume;
 		source.pitch = unmodifiedPitch = pitch;
 		source.Play();
-		StartCoroutine(_WaitThenRelease(clip.length * pitch));
+		StartCoroutine(_WaitThenRelease(clip.length / pitch));
 	}
 
 	public void Stop()

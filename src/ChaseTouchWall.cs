@@ -14,8 +14,9 @@ public class ChaseTouchWall : MonoBehaviour
 
 	void Update ()
 	{
-        // Only the first touch starts tracking, and only if no finger is already tracked.
-        if (Input.touchCount > 0 && fingerId < 0)
+        // Only the first touch starts tracking, and only if no finger is tracked and no swipe waits
+        // for its fingers to lift (-2).
+        if (Input.touchCount > 0 && fingerId == -1)
         {
             Touch t = Input.GetTouch(0);
             fingerId = t.fingerId;
@@ -32,17 +33,17 @@ public class ChaseTouchWall : MonoBehaviour
             {
                 if (t.fingerId == fingerId)
                 {
-                    // Upward swipe moves -1 and downward moves 1; tracking resets, so one swipe
-                    // gives one move.
+                    // Upward swipe moves -1 and downward moves 1; tracking stops until every finger
+                    // lifts, so one swipe gives one move.
                     float diff = t.position.y - touchStartY;
                     if (diff > Screen.height * threshold)
                     {
-                        fingerId = -1;
+                        fingerId = -2;
                         mover.Move(-1, false);
                     }
                     else if (-diff > Screen.height * threshold)
                     {
-                        fingerId = -1;
+                        fingerId = -2;
                         mover.Move(1, false);
                     }
                 }

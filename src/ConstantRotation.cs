@@ -51,18 +51,18 @@ public class ConstantRotation : MonoBehaviour
 
         if (RotateX)
         {
-            transform.Rotate(Xspeed * Time.deltaTime, transform.localRotation.y, transform.localRotation.z);
+            transform.Rotate(Xspeed * Time.deltaTime, 0, 0);
         }
 
         if (RotateY)
         {
-            transform.Rotate(transform.localRotation.x, Yspeed * Time.deltaTime, transform.localRotation.z);
+            transform.Rotate(0, Yspeed * Time.deltaTime, 0);
         }
 
         // Each speed is scaled by Time.deltaTime, so each axis turns its speed in degrees per second.
         if (RotateZ)
         {
-            transform.Rotate(transform.localRotation.x, transform.localRotation.y, Zspeed * Time.deltaTime);
+            transform.Rotate(0, 0, Zspeed * Time.deltaTime);
         }
     }
 }

@@ -14,11 +14,13 @@ public class PlaceholderAssetFlash : MonoBehaviour
 
 	SpriteRenderer spriteRenderer;
 	float flashSpeed = 1.0f;
+	Color colour;
 	
 	// Use this for initialization
 	void Start ()
 	{
 		spriteRenderer = transform.GetComponent<SpriteRenderer>();
+		colour = spriteRenderer.color;
 	}
 	
 	// Update is called once per frame
@@ -26,13 +28,13 @@ public class PlaceholderAssetFlash : MonoBehaviour
 	{
 		if (FlashEnabled)
 		{
-			// PingPong over Time.time gives 0 to 1 and back; at speed 1 a full white-red-white
+			// PingPong over Time.time gives 0 to 1 and back; at speed 1 a full colour-red-colour
 			// cycle takes 2 seconds.
 			float lerp = Mathf.PingPong(Time.time * flashSpeed, 1.0f);
 
 			float a = spriteRenderer.color.a;
 
-			var startColour = new Color(1, 1, 1, a);
+			var startColour = new Color(colour.r, colour.g, colour.b, a);
 			var endColour = new Color(1, 0, 0, a);
 
 			spriteRenderer.color = Color.Lerp(startColour, endColour, lerp);

@@ -147,9 +147,10 @@ public class SoundSource : SerialisationBehaviour
 
 	public override void GetSerialisedString(StringBuilder sb)
 	{
-		if(lastActivePlayer != null)
+		if(lastActivePlayer != null && players.Contains(lastActivePlayer))
         {
-            // Captures the current position so a loaded game can resume mid-clip.
+            // Captures the current position so a loaded game can resume mid-clip; a released
+            // player may be playing another sound by now.
             playbackTime = lastActivePlayer.source.time;
         }
 

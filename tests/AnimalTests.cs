@@ -84,6 +84,14 @@ public class AnimalTests
             ConstantRotation spin = fx.AddComponent<ConstantRotation>();
             spin.RotateX = true;
             spin.Xspeed = 30;
+            foreach (string axis in new[] { "X", "Y" })
+            {
+                ConstantRotation tilted = new GameObject("Tilted" + axis).AddComponent<ConstantRotation>();
+                tilted.transform.eulerAngles = new Vector3(40, 0, 40);
+                tilted.RotateX = axis == "X";
+                tilted.RotateY = axis == "Y";
+                tilted.Xspeed = tilted.Yspeed = 30;
+            }
             fx.AddComponent<SlowTime>();
             fx.AddComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.5f);
             fx.AddComponent<PlaceholderAssetFlash>();
@@ -103,6 +111,11 @@ public class AnimalTests
         TestWorld.Seconds(1);
         Assert.Equal(5, scaled, 0);
         Assert.InRange(fx.transform.eulerAngles.x, 30, 31.5f);
+        // A spin about one local axis leaves that axis where it was.
+        Quaternion tilt = Quaternion.Euler(40, 0, 40);
+        Assert.True(Vector3.Distance(tilt * Vector3.right, GameObject.Find("TiltedX").transform.right) < 0.001f);
+        Assert.True(Vector3.Distance(tilt * Vector3.up, GameObject.Find("TiltedY").transform.up) < 0.001f);
+        Assert.True(Vector3.Distance(tilt * Vector3.up, GameObject.Find("TiltedX").transform.up) > 0.4f);
         Assert.Equal(2, EngineHost.logs.Count(l => l == "foot splat"));
         EngineHost.SetKey(KeyCode.Alpha8, true);
         EngineHost.SetKey(KeyCode.Alpha2, true);

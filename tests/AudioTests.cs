@@ -111,6 +111,30 @@ public class AudioTests
         Assert.Equal(2, EngineHost.errors.Count(e => e.Contains("MORE AUDIO THAN THE AUDIO POOL")));
     }
 
+    [Fact]
+    public void APooledPlayerIsHeldForItsClipAtItsPitchAndKeepsItsVolumeOnReplay()
+    {
+        TestWorld.Begin();
+        TestWorld.Load("Road", () => { });
+        AudioPlayer player, next;
+        AudioPool.GetAudioPlayer(out player);
+        NGUITools.soundVolume = 0.5f;
+        player.Play(AudioClip.Create("slow", 1), 0.8f, 0.5f);
+        TestWorld.Seconds(1.5f);
+        player.Play();
+        TestWorld.Seconds(1.5f);
+        NGUITools.soundVolume = 1;
+        Assert.Equal(0.4f, player.source.volume, 4);
+        // Replayed at pitch 0.5, the clip lasts 2 s: the player is not handed out again before.
+        AudioPool.GetAudioPlayer(out next);
+        Assert.NotSame(player, next);
+        AudioPool.ReleaseAudio(next);
+        TestWorld.Seconds(0.6f);
+        AudioPool.GetAudioPlayer(out next);
+        Assert.Same(player, next);
+        Assert.Empty(EngineHost.errors);
+    }
+
     static AudioSource[] Playing(string mood)
     {
         return Object.FindObjectsOfType<MusicPlayer>().Where(m => m.mood.name == mood)

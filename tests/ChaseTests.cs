@@ -121,9 +121,9 @@ public class ChaseTests
         return GameObject.Find("Bertram").transform;
     }
 
-    static void Swipe(float fromY, float toY)
+    static void Swipe(params float[] ys)
     {
-        foreach (float y in new[] { fromY, toY })
+        foreach (float y in ys)
         {
             EngineHost.SetTouches(new Touch { fingerId = 3, position = new Vector2(600, y) });
             EngineHost.Step(frame);
@@ -181,6 +181,9 @@ public class ChaseTests
         Assert.Equal(-1, bertram.position.y, 3);
         Swipe(500, 400);
         Assert.Equal(-1, bertram.position.y, 3);
+        // One long swipe with the same finger still moves one lane.
+        Swipe(100, 140, 180, 220);
+        Assert.Equal(0, bertram.position.y, 3);
         Assert.Empty(EngineHost.errors);
     }
 
