@@ -146,9 +146,10 @@ public class CharacterManager : SerialisationBehaviour
 						    c.stateMachine.RunAction(new FollowPathCharacterAction(c, path));
 					    }
 
-                        // The message is destroyed once used, but the loop goes on over the
-                        // remaining doors.
+                        // The message is destroyed once used, and the first matching door is the
+                        // only one used.
                         Destroy(msg.gameObject); 
+                        break;
                     }
                     else if (!msg.specificDoor)
                     {

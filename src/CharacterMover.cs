@@ -247,7 +247,7 @@ public class CharacterMover : SerialisationBehaviour
         for (int i = 0; i <= path.Length - 2; i++)
         {
             Debug.DrawLine(path[i], path[i + 1], Color.red, 3);
-            yield return StartCoroutine(MoveToPoint(path[i], path[i + 1]));
+            yield return StartCoroutine(MoveToPoint(path[i], path[i + 1], false));
         }
         // Snaps onto the last point, as MoveTo does, to remove the overshoot of the frame steps.
         transform.SetPosition2D(path[path.Length - 1]);

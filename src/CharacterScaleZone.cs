@@ -24,7 +24,7 @@ public class CharacterScaleZone : MonoBehaviour {
     void Reset()
     {
         gameObject.layer = (int)Layers.WalkingArea;
-        GetComponent<Collider2D>().isTrigger = true;
+        GetComponent<Collider>().isTrigger = true;
     }
 
     void Start()
@@ -55,11 +55,12 @@ public class CharacterScaleZone : MonoBehaviour {
             if (col.CompareTag( tag ))
             {
                 CharacterPerspectiveHandler pHandle = col.transform.parent.GetComponent<CharacterPerspectiveHandler>();
-                if (pHandle != null)
+                // Leaving clears the zone only when it is still the current one, so a zone entered
+                // since then stays.
+                if (pHandle != null && pHandle.currentScaleZone == this)
                 {
                     pHandle.currentScaleZone = null;
                 }
-                // Leaving clears the zone even when the character has entered another one.
                 return;
             }
         }

@@ -32,6 +32,14 @@ public class FootDust : MonoBehaviour
     skelAnim.state.Event += OnEvent;
     }
 
+    void OnDestroy()
+    {
+        if (skelAnim != null)
+        {
+            skelAnim.state.Event -= OnEvent;
+        }
+    }
+
     // Update is called once per frame
     void Update () {
 	

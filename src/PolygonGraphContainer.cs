@@ -51,6 +51,7 @@ public class PolygonGraphContainer : GraphProvider
         if (!AlwaysVisible)
         {
             RebuildGraph();
+            Gizmos.color = GraphColour;
 
             foreach (Node n in graph.nodes)
             {
@@ -60,7 +61,6 @@ public class PolygonGraphContainer : GraphProvider
                     {
                         Gizmos.DrawLine( ( Vector3 ) n.position, ( Vector3 ) e.endNode.position );
                     }
-                    Gizmos.color = GraphColour;
                 }
             }
 
@@ -72,6 +72,7 @@ public class PolygonGraphContainer : GraphProvider
         if (AlwaysVisible)
         {
             RebuildGraph();
+            Gizmos.color = GraphColour;
 
             foreach (Node n in graph.nodes)
             {
@@ -81,7 +82,6 @@ public class PolygonGraphContainer : GraphProvider
                     {
                         Gizmos.DrawLine( ( Vector3 ) n.position, ( Vector3 ) e.endNode.position );
                     }
-                    Gizmos.color = GraphColour;
                 }
             }
 

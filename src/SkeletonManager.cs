@@ -37,11 +37,14 @@ public class SkeletonManager : MonoBehaviour
 	}
 
     /// <summary>
-    /// Runs on every destroyed manager, including a duplicate, and clears instance.
+    /// Runs on every destroyed manager; only the shared one clears instance.
     /// </summary>
     void OnDestroy()
     {
-        instance = null;
+        if (instance == this)
+        {
+            instance = null;
+        }
     }
 
     public SkeletonDataAsset GetSkeletonData(String skeletonName)

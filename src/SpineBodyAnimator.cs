@@ -53,7 +53,7 @@ public class SpineBodyAnimator : SerialisationBehaviour
         }
         else if (cachedAnim != string.Empty)
         {
-            animateCharacter(animLayer, cachedAnim, setLoop);
+            animateCharacter(animLayer, cachedAnim, cacheAnimLoop);
         }
 	}
 	

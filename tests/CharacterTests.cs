@@ -194,6 +194,16 @@ public class CharacterTests
         TestWorld.Seconds(3);
         Assert.Equal("Gavin", Active.name);
         Near(V(2, 0), Active.transform.position);
+        // A fixed path may run off the floor; the walk is not pulled back onto it at a corner.
+        Active.stateMachine.RunAction(new FollowPathCharacterAction(Active, new[] { V(-2, 1), V(0, 3), V(2, 1) }));
+        EngineHost.Step(TestWorld.frame);
+        for (int i = 0; i < 100; i++)
+        {
+            Vector2 at = Active.transform.position;
+            EngineHost.Step(TestWorld.frame);
+            Assert.True(Vector2.Distance(at, Active.transform.position) < 0.5f, at + " to " + Active.transform.position);
+        }
+        Near(V(2, 1), Active.transform.position);
 
         EngineHost.SetKey(KeyCode.Alpha5, true);
         EngineHost.Step(TestWorld.frame);
@@ -213,6 +223,13 @@ public class CharacterTests
             z.farPoint = V(0, 2);
             z.nearPoint = V(0, -4);
             z.farScale = z.verticalSpeedModifier = 0.5f;
+            GameObject second = new GameObject("Second");
+            second.transform.position = V(3, 1);
+            second.AddComponent<BoxCollider>().size = new Vector3(2, 1.5f, 100);
+            CharacterScaleZone z2 = second.AddComponent<CharacterScaleZone>();
+            // As the editor does when the zone is added.
+            z2.SendMessage("Reset");
+            z2.farScale = z2.nearScale = 0.75f;
         });
         Program.Tap(V(-5, 1));
         Assert.Equal(0.1f * 0.917f * 0.5f, StepLength(), 3);
@@ -220,11 +237,17 @@ public class CharacterTests
         Assert.Equal(0.583f, Active.transform.localScale.x, 3);
         Assert.Equal(1f, Active.transform.position.z);
         Program.Tap(V(5, 1));
+        while (Active.transform.position.x < 3)
+        {
+            EngineHost.Step(TestWorld.frame);
+        }
+        // Out of the first zone, still in the second one that it entered before.
+        Assert.Same(GameObject.Find("Second").GetComponent<CharacterScaleZone>(), Active.perspectiveHandler.currentScaleZone);
         TestWorld.Seconds(7);
         Assert.Null(Active.perspectiveHandler.currentScaleZone);
-        Assert.Equal(0.583f, Active.transform.localScale.x, 3);
+        Assert.Equal(0.75f, Active.transform.localScale.x, 3);
         Reload("Room");
-        Assert.Equal(0.583f, Active.perspectiveHandler.currentScale, 3);
+        Assert.Equal(0.75f, Active.perspectiveHandler.currentScale, 3);
         Assert.Empty(EngineHost.errors);
     }
 
@@ -255,11 +278,37 @@ public class CharacterTests
         Program.Tap(V(-6, -3));
         EngineHost.Step(TestWorld.frame);
         Assert.True(head.FBHanimator.enabled && body.transform.localScale.x < 0);
+        body.GetComponent<SpineBodyAnimator>().UpdateCachedAnim("walk", false);
         Reload("Room");
         body = Active.GetComponentInChildren<SkeletonAnimation>();
         Assert.Equal("coat", body.skeleton.Skin.Name);
         Assert.Equal("walk", body.state.GetCurrent(0).Animation.Name);
+        Assert.False(body.state.GetCurrent(0).Loop);
         Assert.Equal("default", Object.FindObjectOfType<SkinManager>().BertramSkin);
+        Assert.Empty(EngineHost.errors);
+    }
+
+    [Fact]
+    public void CharactersTakeTheirSkeletonByNameFromTheFirstSkeletonManager()
+    {
+        TestWorld.Begin();
+        EngineHost.AddResource("Gavin", SkeletonDataAsset.Create(new Spine.SkeletonData("Gavin", new[] { "default", "scarf" })));
+        TestWorld.Load("Room", () => new GameObject("Skeletons").AddComponent<SkeletonManager>().preloadSkeletonNames = new[] { "Gavin" });
+        // A second manager destroys itself and leaves the first one in charge.
+        EngineHost.Build(() => new GameObject("Skeletons").AddComponent<SkeletonManager>().preloadSkeletonNames = new string[0]);
+        EngineHost.Step(TestWorld.frame);
+        SkeletonAnimation body = null;
+        EngineHost.Build(() =>
+        {
+            body = new GameObject("Gavin").AddComponent<SkeletonAnimation>();
+            body.initOnAwake = false;
+            CharacterSkeletonState state = body.gameObject.AddComponent<CharacterSkeletonState>();
+            state.skeletonName = "Gavin";
+            state.skinName = "scarf";
+        });
+        EngineHost.Step(TestWorld.frame);
+        Assert.Equal("scarf", body.skeleton.Skin.Name);
+        Assert.Single(Object.FindObjectsOfType<SkeletonManager>());
         Assert.Empty(EngineHost.errors);
     }
 
