@@ -78,8 +78,12 @@ public class HighlightSomeInteractionsStoryEvent : StoryEvent
         count = 0;
     }
 
+    /// <summary>
+    /// Skips the rest of the highlight: the prompts shown on entry are hidden, the input state
+    /// saved on entry is restored, and the step ends.
+    /// </summary>
     public override void OnFastForward()
     {
-        OnEventEnter();
+        hide();
     }
 }

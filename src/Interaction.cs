@@ -209,13 +209,12 @@ public abstract class Interaction : SerialisationBehaviour
         PointCharacterTowardsInteraction();
 
     
-        // The first failing condition stops the interaction; the item stays selected because the
-        // flag is cleared before the check.
+        // The first failing condition stops the interaction, and the item stays selected.
         foreach (InteractionCondition condition in conditions)
         {
-            removeFromInventory = false;
             if (!condition.OnCheckInteraction())
             {
+                removeFromInventory = false;
                 return;
             }
         }

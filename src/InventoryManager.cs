@@ -142,6 +142,21 @@ public class InventoryManager : SerialisationBehaviour
     }
 
     /// <summary>
+    /// Whether any character holds the item.
+    /// </summary>
+    public bool IsItemOwnedByAnyone(string key)
+    {
+        foreach (string characterName in inventories.Keys)
+        {
+            if (IsItemOwnedByCharacter(key, characterName))
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    /// <summary>
     /// Selecting another item first deselects the current one (raising OnItemDeselected).
     /// </summary>
     public void SelectItem(string key)

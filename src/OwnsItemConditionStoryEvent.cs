@@ -46,8 +46,9 @@ public class OwnsItemConditionStoryEvent : StoryEvent
     public override void OnEventUpdate()
     {
         // Polled every update; an empty itemName never reaches the Not Assigned text here, it is
-        // just passed to the inventory check.
-        if (InventoryManager.instance.IsItemOwnedByCharacter(itemName, CharacterNames.GetNameStringForCharacter(owningCharacter)))
+        // just passed to the inventory check. With ownedByAnyone any holder counts.
+        if (ownedByAnyone ? InventoryManager.instance.IsItemOwnedByAnyone(itemName)
+            : InventoryManager.instance.IsItemOwnedByCharacter(itemName, CharacterNames.GetNameStringForCharacter(owningCharacter)))
         {
             manager.EndCurrentEvent(this);
         }

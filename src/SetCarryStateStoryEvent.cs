@@ -334,7 +334,10 @@ public class SetCarryStateStoryEvent : StoryEvent
 	}
 
 	public void EndEvent(){
-		skelAnim.state.Event -= OnEvent;
+		// skelAnim is only set on entry; a step fast-forwarded before it was entered has none.
+		if (skelAnim != null) {
+			skelAnim.state.Event -= OnEvent;
+		}
 		
 		character.isCarrying = carrying;
 		

@@ -21,11 +21,12 @@ public class SetCharacterMoveSpeedStoryEvent : StoryEvent {
 		// A FootstepContainer must exist somewhere under the character.
 		footstepContainer = character.GetComponentInChildren<FootstepContainer>();
 
-		if(footstepContainer.enabled == true){
+		// footSteps decides whether the footsteps end up on or off.
+		if(footstepContainer.enabled == true && !footSteps){
 			footstepContainer.enabled = false;
 		}
 
-		if(footstepContainer.enabled == false){
+		if(footstepContainer.enabled == false && footSteps){
 			footstepContainer.enabled = true;
 		}
 

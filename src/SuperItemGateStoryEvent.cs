@@ -45,15 +45,15 @@ public class SuperItemGateStoryEvent : StoryEvent
 
     public override void OnEventEnter()
     {
-        // Checked immediately so a gate that is already satisfied ends without waiting for an
-        // inventory change.
-        checkItems();
-
         // Removing first keeps the handler from being registered twice when the step is entered
         // again.
         InventoryManager.instance.checkItemsUpdate -= checkItems;
 
         InventoryManager.instance.checkItemsUpdate += checkItems;
+
+        // Checked immediately so a gate that is already satisfied ends without waiting for an
+        // inventory change; ending unsubscribes the handler added above.
+        checkItems();
     }
 
     public override void OnRewind()
@@ -84,7 +84,8 @@ public class SuperItemGateStoryEvent : StoryEvent
         {
             foreach (string tkn in haveItems)
             {
-                if (InventoryManager.instance.IsItemOwnedByCharacter(tkn, CharacterNames.GetNameStringForCharacter(owningCharacter)))
+                if (ownedByAnyone ? InventoryManager.instance.IsItemOwnedByAnyone(tkn)
+                    : InventoryManager.instance.IsItemOwnedByCharacter(tkn, CharacterNames.GetNameStringForCharacter(owningCharacter)))
                 {
                     haveItemAmount++;
                     if (haveItemAmount == haveItems.Length)
@@ -104,7 +105,8 @@ public class SuperItemGateStoryEvent : StoryEvent
         {
             foreach (string tkn in notHaveItems)
             {
-                if (!InventoryManager.instance.IsItemOwnedByCharacter(tkn, CharacterNames.GetNameStringForCharacter(owningCharacter)))
+                if (!(ownedByAnyone ? InventoryManager.instance.IsItemOwnedByAnyone(tkn)
+                    : InventoryManager.instance.IsItemOwnedByCharacter(tkn, CharacterNames.GetNameStringForCharacter(owningCharacter))))
                 {
                     notHaveItemAmount++;
                     // The count can never exceed the array length inside this loop, so this reset

@@ -45,15 +45,15 @@ public class SuperTokenGateStoryEvent : StoryEvent
 
     public override void OnEventEnter()
     {
-        // Checked immediately so a gate that is already satisfied ends without waiting for a token
-        // change.
-        checkTokens();
-
         // Removing first keeps the handler from being registered twice when the step is entered
         // again.
         TokenManager.instance.checkTokenUpdate -= checkTokens;
 
         TokenManager.instance.checkTokenUpdate += checkTokens;
+
+        // Checked immediately so a gate that is already satisfied ends without waiting for a token
+        // change; ending unsubscribes the handler added above.
+        checkTokens();
     }
 
     public override void OnRewind()

@@ -51,6 +51,11 @@ public class TintCharacterStoryEvent : StoryEvent
 
     public override void OnFastForward()
     {
+        // A step fast-forwarded before it was entered has not looked up its objects yet.
+        if (characterSkeleton == null)
+        {
+            SetCharacterObjects();
+        }
         SetSpritesEndColorAndExit();
     }
 

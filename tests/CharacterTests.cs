@@ -142,6 +142,8 @@ public class CharacterTests
                 new SetNavGraphStoryEvent { navGraph = upper.GetComponent<GraphProvider>() });
         });
         Vector3 key = GameObject.Find(Program.itemKey).transform.position;
+        // The step leaves footsteps off, as its footSteps flag says.
+        Assert.False(GameObject.Find("Feet").GetComponent<FootstepContainer>().enabled);
         Program.Tap(key);
         Assert.Equal(2 / 30f, StepLength(), 3);
         Program.Tap(key);

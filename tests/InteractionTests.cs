@@ -19,6 +19,11 @@ public class No : InteractionCondition
     public override bool OnCheckInteraction() { return false; }
 }
 
+public class Yes : InteractionCondition
+{
+    public override bool OnCheckInteraction() { return true; }
+}
+
 [Collection("Engine")]
 public class InteractionTests
 {
@@ -153,7 +158,9 @@ public class InteractionTests
             SpeakInteraction chest = Sp("Chest", -1);
             chest.wrongItemDialogueMappings.Add(new KeyDialogueMapping { key = "Coin", dialogue = L("No") });
             Sp("Box", 1);
-            P<EnterOtherSceneInteraction>("Door", 5).otherSceneName = "Hall";
+            EnterOtherSceneInteraction door = P<EnterOtherSceneInteraction>("Door", 5);
+            door.otherSceneName = "Hall";
+            door.conditions = new[] { P<Yes>("Yes", 0) };
             story = Program.BuildStory("Story", new UseItemStoryEvent { interaction = Sp("Altar", 3), itemName = new[] { "Coin" } });
         });
         EngineHost.RegisterScene("Hall", Program.BuildCameras);
@@ -174,7 +181,10 @@ public class InteractionTests
         CharacterManager.instance.SetInteractiveCharacter(G, false);
         Use("Coin", "Box");
         Assert.Equal("GCoin", Said);
-        Use("Coin", "Door"); S(0.01f);
+        Use("Coin", "Door");
+        // Its conditions pass, so the item is put away as the door is used.
+        Assert.Null(Inv.selectedItem);
+        S(0.01f);
         Assert.Equal("Hall", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         Assert.Empty(EngineHost.errors);
     }
@@ -233,6 +243,8 @@ public class InteractionTests
             new GiveItemStoryEvent { itemKey = "Nope" },
             new OwnsItemConditionStoryEvent { itemName = "Key", owningCharacter = N.Bertram },
             new PassItemStoryEvent { itemKey = "Key", fromCharacter = N.Bertram, toCharacter = N.Gavin },
+            new OwnsItemConditionStoryEvent { itemName = "Key", owningCharacter = N.Bertram, ownedByAnyone = true },
+            new SuperItemGateStoryEvent { owningCharacter = N.Bertram, ownedByAnyone = true, haveItems = new[] { "Key" }, notHaveItems = new[] { "Coin" } },
             new OwnsItemConditionStoryEvent { itemName = "Coin", owningCharacter = N.Gavin },
             new SuperItemGateStoryEvent { owningCharacter = N.Gavin, haveItems = new[] { "Key" }, notHaveItems = new[] { "Coin" } },
             new TakeItemStoryEvent { itemName = "Key" },
@@ -240,14 +252,17 @@ public class InteractionTests
             new InventoryInteractionConditionStoryEvent(),
             new GiveHeadPartStoryEvent { bodyPartIndex = 2 }));
         S(0.1f);
-        Assert.True(story.currentIndex == 4 && Inv.IsItemOwnedByCharacter("Key", "Gavin"));
+        // Gavin holds the key: both steps that take anyone's key passed.
+        Assert.True(story.currentIndex == 6 && Inv.IsItemOwnedByCharacter("Key", "Gavin"));
         Assert.Equal(new[] { "InventoryManager: unknown item Nope" }, EngineHost.errors);
         story.FastForward(); S(0.1f);
-        Assert.True(story.currentIndex == 5 && Inv.IsItemOwnedByCharacter("Coin", "Gavin"));
+        Assert.True(story.currentIndex == 7 && Inv.IsItemOwnedByCharacter("Coin", "Gavin"));
+        // The gate that passed on entry stopped listening then: the coin did not recount it.
+        Assert.Equal("Have 0/1, NotHave 0/1", story.storyEvents[5].description);
         Inv.RemoveItemByName("Coin");
-        Assert.True(story.currentIndex == 7 && !Inv.IsItemOwnedByCharacter("Key", "Gavin"));
+        Assert.True(story.currentIndex == 9 && !Inv.IsItemOwnedByCharacter("Key", "Gavin"));
         InventoryGUI.instance.SelectItem("Coin"); S(0.1f);
-        Assert.True(story.currentIndex == 8 && !InventoryGUIDeadHeadPanel.instance.opened);
+        Assert.True(story.currentIndex == 10 && !InventoryGUIDeadHeadPanel.instance.opened);
         InventoryGUI.instance.Open(); S(0.1f);
         Assert.True(story.currentEvent == null && InventoryGUIDeadHeadPanel.instance.HasBodyPart(2));
     }
@@ -261,6 +276,7 @@ public class InteractionTests
             Interaction[] i = "ABCDE".Select(n => (Interaction)Sp(n.ToString(), n - 'C')).ToArray();
             i[0].clickable = i[2].activated = false;
             P<TouchPromptCircle>("AHighlight", 0);
+            P<TouchPromptCircle>("BHighlight", 0);
             P<BoxCollider2D>("Click", 5, -1).gameObject.AddComponent<OnClickContinueStoryChain>();
             story = Program.BuildStory("Story",
                 new InteractionClickStateStoryEvent { interaction = i[3], clickable = false },
@@ -272,6 +288,7 @@ public class InteractionTests
                 new InteractionConditionStoryEvent { interaction = i[0] },
                 new OnModularClickConditionStoryEvent { clickListener = F<OnClickContinueStoryChain>("Click") },
                 new HighlightSomeInteractionsStoryEvent { interactionsToHighlight = new[] { i[0] }, highlightTime = 0.5f },
+                new HighlightSomeInteractionsStoryEvent { interactionsToHighlight = new[] { i[1] }, highlightTime = 5 },
                 new TriggerInspectStoryEvent { inspectPopup = P<InspectPopup>("Pop", 0) });
         });
         S(0.1f);
@@ -280,7 +297,13 @@ public class InteractionTests
         Tap("A"); Tap("Click");
         Assert.True(story.currentIndex == 6 && F<TouchPromptCircle>("AHighlight").shown && !TouchManager.instance.inputEnabled);
         S(0.8f);
-        Assert.True(!F<TouchPromptCircle>("AHighlight").shown && TouchManager.instance.inputEnabled);
+        Assert.True(story.currentIndex == 7 && !F<TouchPromptCircle>("AHighlight").shown && F<TouchPromptCircle>("BHighlight").shown);
+        Assert.False(TouchManager.instance.inputEnabled);
+        // Skipping the second highlight hides it and gives back the input the first one restored.
+        story.FastForward();
+        Assert.True(story.currentIndex == 8 && TouchManager.instance.inputEnabled);
+        S(0.4f);
+        Assert.False(F<TouchPromptCircle>("BHighlight").shown);
         F<InspectPopup>("Pop").Close();
         Assert.Null(story.currentEvent);
         Assert.Empty(EngineHost.errors);

@@ -66,7 +66,7 @@ public class TokenTests
     public void GatesWaitWhileAForbiddenTokenIsHeldOrCheckOnceOnEntry()
     {
         TestWorld.Begin();
-        StoryEventManager super = null, token = null;
+        StoryEventManager super = null, token = null, open = null;
         TestWorld.Load("Gates", () =>
         {
             new GameObject("Tokens").AddComponent<TokenManager>().gameObject.AddComponent<AnimatorGiveTakeToken>();
@@ -74,6 +74,7 @@ public class TokenTests
             token = Program.BuildStory("Token", new TokenGateStoryEvent { haveTokens = new[] { "a" }, notHaveTokens = new string[0], giveTokenOnSuccess = "early" });
             Program.BuildStory("Old", new OldTokenGateStoryEvent { HaveTokenContinue = "a", DoNotHaveTokenContinue = "lost" }, new GiveTokenStoryEvent { token = "oldDone" });
             Program.BuildStory("OldNot", new OldTokenGateStoryEvent { DoNotHaveTokenContinue = "cursed" }, new GiveTokenStoryEvent { token = "notCursed" });
+            open = Program.BuildStory("Open", Wait(new string[0], "lost", "cursed"));
         });
         TokenManager tokens = TokenManager.instance;
         AnimatorGiveTakeToken animation = tokens.GetComponent<AnimatorGiveTakeToken>();
@@ -90,6 +91,8 @@ public class TokenTests
         Assert.NotNull(super.currentEvent);
         // The old gate latched "lost" missing on entry; "a" opens it.
         Assert.True(tokens.HasToken("oldDone"));
+        // A gate that passed on entry stopped listening then: "lost" did not recount it.
+        Assert.Equal("Have 0/0, NotHave 0/2", open.storyEvents[0].description);
 
         tokens.TakeToken("a");
         animation.TakeTokens = new[] { "lost", "never" };
