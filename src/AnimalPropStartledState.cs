@@ -34,10 +34,10 @@ public class AnimalPropStartledState : AnimalPropState
 		// Shrinks the box to between minTriggerScale and full size on each axis. For example, with
 		// 0.8 a width of 2 becomes between 1.6 and 2, so neighbours react at slightly different
 		// distances.
-		Vector3 center = boxCollider.size;
-		center.x = Random.Range( center.x * minTriggerScale, center.x );
-		center.y = Random.Range( center.y * minTriggerScale, center.y );
-		boxCollider.size = center;
+		Vector3 size = boxCollider.size;
+		size.x = Random.Range( size.x * minTriggerScale, size.x );
+		size.y = Random.Range( size.y * minTriggerScale, size.y );
+		boxCollider.size = size;
 	}
 
 	IEnumerator Start()
@@ -56,8 +56,8 @@ public class AnimalPropStartledState : AnimalPropState
 			{
 				// The vector points from the foot to the animal, so the heading is away from the
 				// kick, and Move flees in that direction.
-				Vector2 towardsColliderVector = transform.GetPosition2D() - other.transform.GetPosition2D();
-				characterHeading.SetHeading( towardsColliderVector.GetHeading() );
+				Vector2 awayFromColliderVector = transform.GetPosition2D() - other.transform.GetPosition2D();
+				characterHeading.SetHeading( awayFromColliderVector.GetHeading() );
 				//Point towards 
 				if ( characterHeading.horizontalHeading == CharacterHeading.HorizontalHeading.Right )
 				{

@@ -32,9 +32,7 @@ public class AnimatorPlaySpineAnim : MonoBehaviour {
 		AnimToPlay animEntry = SpineAnimations.FirstOrDefault(i => i.AnimName == anim);
 		if(animEntry != null)
 		{
-			var animName = animEntry.AnimName;
-			var loop = animEntry.loop;
-            spineAnimator.animateCharacter(0, animName, loop);
+            spineAnimator.animateCharacter(0, animEntry.AnimName, animEntry.loop);
 		}
 	}
 

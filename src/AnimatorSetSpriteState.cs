@@ -17,10 +17,9 @@ public class AnimatorSetSpriteState : MonoBehaviour {
 
 	//sets the value of a sprite state handler
 
-		public void SwapSpriteState(string Sprite){
-			currentSprite = GameObject.Find(Sprite).GetComponent<SpriteStateHandler>();
-			bool state = currentSprite.state;
-			currentSprite.SetState(!state);
+		public void SwapSpriteState(string spriteObjectName){
+			currentSprite = GameObject.Find(spriteObjectName).GetComponent<SpriteStateHandler>();
+			currentSprite.SetState(!currentSprite.state);
 			currentSprite = null;
 		}
 }

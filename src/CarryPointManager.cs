@@ -132,8 +132,7 @@ public class CarryPointManager : MonoBehaviour {
 	/// </summary>
 	public void setCurrentGroup (string group)
 	{
-		var goal = carryGroups.FirstOrDefault(i => i.groupName == group);
-		currentGroup = goal;
+		currentGroup = carryGroups.FirstOrDefault(i => i.groupName == group);
 		foreach (var i in carryGroups){
 			i.setAllState (false);
 		}

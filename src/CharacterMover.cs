@@ -290,8 +290,8 @@ public class CharacterMover : SerialisationBehaviour
             {
                 if (forceToBeInsideGraph)
                 {
-                    Vector2 startTest = navGraph.EnsurePointInsideGraph( transform.GetPosition2D(), forcedDistanceToEdge );
-                    transform.SetPosition2D( startTest );
+                    Vector2 clampedPosition = navGraph.EnsurePointInsideGraph( transform.GetPosition2D(), forcedDistanceToEdge );
+                    transform.SetPosition2D( clampedPosition );
                 }
                 break;
             }

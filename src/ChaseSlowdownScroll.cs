@@ -25,11 +25,11 @@ public class ChaseSlowdownScroll : MonoBehaviour
         {
             // Speed lost by the scroll goes to horizontal movement, so motion keeps looking
             // continuous.
-            foreach (ChaseCharacterMover movers in moversToSpeedUp) {
-                movers.transform.Translate(Vector3.right * horizontalSpeed * baseSpeed * Time.deltaTime);
+            foreach (ChaseCharacterMover mover in moversToSpeedUp) {
+                mover.transform.Translate(Vector3.right * horizontalSpeed * baseSpeed * Time.deltaTime);
             }
-            foreach (ChaseCharacterMover movers in moversToSlowDown) {
-                movers.transform.Translate(-(Vector3.right) * horizontalSpeed * baseSpeed * Time.deltaTime);
+            foreach (ChaseCharacterMover mover in moversToSlowDown) {
+                mover.transform.Translate(-(Vector3.right) * horizontalSpeed * baseSpeed * Time.deltaTime);
             }
         }
     }

@@ -63,8 +63,7 @@ public class ChaseWave : MonoBehaviour
         get
         {
             Vector3 pos = cachedTransform.position;
-            float val = pos.x + length;
-            return val;
+            return pos.x + length;
         }
     }
 

@@ -30,7 +30,7 @@ public class CheckForPsaiObjectAndCreate : MonoBehaviour
 		if (!PsaiObjectInScene)
 		{
 			Debug.Log("No PSAI object found in scene, creating one..");
-			InstantiatedPsaiObjectPrefab = Instantiate(PsaiObjectPrefab) as GameObject;
+			InstantiatedPsaiObjectPrefab = Instantiate(PsaiObjectPrefab);
 		}
 
 		else

@@ -46,7 +46,7 @@ public class DontAutoStartStoryEvent : StoryEvent
     {
         string s = SerialisationUtility.Serialise(completedOnce);
         // A trailing separator is appended after the saved flag.
-        s += '%';
+        s += serialisationSeparator;
         return s;
     }
 

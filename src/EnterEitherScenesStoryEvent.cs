@@ -29,8 +29,7 @@ public class EnterEitherScenesStoryEvent : StoryEvent
         // changes.
         manager.EndCurrentEvent(this);
 
-        string levelToLoad = sceneName[LevelToLoad];
-        LevelLoadManager.LoadLevel(levelToLoad, hideIris);
+        LevelLoadManager.LoadLevel(sceneName[LevelToLoad], hideIris);
     }
 
     public override void OnFastForward()

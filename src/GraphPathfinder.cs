@@ -83,10 +83,10 @@ public class GraphPathfinder
                     openSet.Add(neighbour.endNode);
 
                 // if we have found a shorter path to this node, update it.
-                float drugval = dist[u] + neighbour.cost;
-                if (drugval < dist[neighbour.endNode])
+                float newDist = dist[u] + neighbour.cost;
+                if (newDist < dist[neighbour.endNode])
                 {
-                    dist[neighbour.endNode] = drugval;
+                    dist[neighbour.endNode] = newDist;
                     previous[neighbour.endNode] = u;
                 }
             }

@@ -41,7 +41,7 @@ public class InspectInteraction : Interaction
         {
             if (walkToBeforeInteracting)
             {
-                var moveAction = CreateMoveAction(DoInteraction);
+                CreateMoveAction(DoInteraction);
             }
             else
             {

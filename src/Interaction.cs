@@ -223,7 +223,7 @@ public abstract class Interaction : SerialisationBehaviour
         {
             if (walkToBeforeInteracting)
             {
-                var moveAction = CreateMoveAction(DoInteraction);
+                CreateMoveAction(DoInteraction);
             }
             else
             {
@@ -252,8 +252,7 @@ public abstract class Interaction : SerialisationBehaviour
         string itemName = InventoryManager.instance.selectedItem.nameLocalisationKey;
         bool shouldRunDenyDialogue = true;
 
-		System.Type t = GetType ();
-		if (t == typeof(EnterOtherSceneInteraction))
+		if (GetType() == typeof(EnterOtherSceneInteraction))
         {
             shouldRunDenyDialogue = false;
         }

@@ -41,31 +41,31 @@ public class InteractionStateStoryEvent : StoryEvent
 
     public override void OnEventEnter()
     {
-        foreach (var interaction in Interactions)
+        foreach (var entry in Interactions)
         {
-            if (interaction.interaction != null)
+            if (entry.interaction != null)
             {
                 // Changes apply in the order clickable, active, carry, puzzle. CheckClickable runs
                 // after each one, so every check sees all changes made so far.
-                if (interaction.AffectClickable)
+                if (entry.AffectClickable)
                 {
-                    interaction.interaction.SetClickable(interaction.ClickableState);
-                    interaction.interaction.CheckClickable();
+                    entry.interaction.SetClickable(entry.ClickableState);
+                    entry.interaction.CheckClickable();
                 }
-                if (interaction.AffectActive)
+                if (entry.AffectActive)
                 {
-                    interaction.interaction.SetActive(interaction.ActiveState);
-                    interaction.interaction.CheckClickable();
+                    entry.interaction.SetActive(entry.ActiveState);
+                    entry.interaction.CheckClickable();
                 }
-                if (interaction.AffectCarry)
+                if (entry.AffectCarry)
                 {
-                    interaction.interaction.SetCarry(interaction.CarryState);
-                    interaction.interaction.CheckClickable();
+                    entry.interaction.SetCarry(entry.CarryState);
+                    entry.interaction.CheckClickable();
                 }
-                if (interaction.AffectPuzzle)
+                if (entry.AffectPuzzle)
                 {
-                    interaction.interaction.SetPuzzle(interaction.PuzzleState);
-                    interaction.interaction.CheckClickable();
+                    entry.interaction.SetPuzzle(entry.PuzzleState);
+                    entry.interaction.CheckClickable();
                 }
             }
             else

@@ -46,9 +46,9 @@ public class InventoryInteractionConditionStoryEvent : StoryEvent
     {
         // Close reuses the same handler, so either choice simply sets the triggered flag.
         if (interactionType == InteractionType.Open)
-            InventoryGUI.instance.onInventoryOpen += OnInventoryOpened;
+            InventoryGUI.instance.onInventoryOpen += OnInventoryOpenedOrClosed;
         else
-            InventoryGUI.instance.onInventoryClose += OnInventoryOpened;
+            InventoryGUI.instance.onInventoryClose += OnInventoryOpenedOrClosed;
         
         base.OnStart(manager);
     }
@@ -63,7 +63,7 @@ public class InventoryInteractionConditionStoryEvent : StoryEvent
         manager.EndCurrentEvent(this);
     }
 
-    void OnInventoryOpened()
+    void OnInventoryOpenedOrClosed()
     {
         triggered = true;
     }

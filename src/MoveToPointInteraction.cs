@@ -41,12 +41,12 @@ public class MoveToPointInteraction : Interaction
         inputDisabledToken = TouchManager.instance.disabledTokenCounter.AddToken();
         inventoryDisabledToken = InventoryGUI.instance.AddHideCounter();
 
-        Character cs = CharacterManager.instance.interactiveCharacter;
+        Character character = CharacterManager.instance.interactiveCharacter;
         Vector2 point = (Vector2)transform.position + pointToWalkToOffset;
         // Built directly rather than through CreateMoveAction, so double-tap timing doesn't apply.
-        MoveToPointCharacterAction moveAction = new MoveToPointCharacterAction(cs, point, false, false);
+        MoveToPointCharacterAction moveAction = new MoveToPointCharacterAction(character, point, false, false);
         moveAction.onDoneEvent += OnReachedDestination;
-        cs.stateMachine.RunAction(moveAction);
+        character.stateMachine.RunAction(moveAction);
     }
     private void OnReachedDestination()
     {

@@ -34,10 +34,9 @@ public class PSAIMusicPlayer : MonoBehaviour
 			float desiredVolume = MusicController.playingInstance.MusicDucked ? duckedVolume : baseVolume;
 			// The smoothing time grows with the distance left. A full 1 → 0.6 duck gives 0.4 / 0.5
 			// = 0.8 s.
-			float duckTime = Mathf.Abs( desiredVolume - volume ) / PSAIMusicPlayer.duckTime;
-			volume = Mathf.SmoothDamp( volume, desiredVolume, ref duckVelocity, duckTime );
-			float fadeOutValue = psaiMasterVolume * musicOnOffMultiplier * volume;
-			PsaiCoreManager.Instance.volume = fadeOutValue;
+			float smoothTime = Mathf.Abs( desiredVolume - volume ) / duckTime;
+			volume = Mathf.SmoothDamp( volume, desiredVolume, ref duckVelocity, smoothTime );
+			PsaiCoreManager.Instance.volume = psaiMasterVolume * musicOnOffMultiplier * volume;
 		}
 	}
 }

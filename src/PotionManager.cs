@@ -74,7 +74,7 @@ public class PotionManager : SerialisationBehaviour
 			{
 				for (int count = 0; count < ingredientCurrent[index].amount; count++)
 				{
-					GameObject newSprite = Instantiate(debugSpritePrototype.gameObject, debugSpritePrototype.transform.position + new Vector3(0, numberofIndicators * 0.3f, -0.1f), Quaternion.identity) as GameObject;
+					GameObject newSprite = Instantiate(debugSpritePrototype.gameObject, debugSpritePrototype.transform.position + new Vector3(0, numberofIndicators * 0.3f, -0.1f), Quaternion.identity);
 					newSprite.transform.SetParent(gameObject.transform);
 					newSprite.GetComponent<SpriteRenderer>().color = ingredientCurrent[index].displayColour;
 					newSprite.GetComponent<SpriteRenderer>().enabled = true;
@@ -210,7 +210,7 @@ public class PotionManager : SerialisationBehaviour
 
 			if (GetTotalCurrentPotionAmount() > 0 && showDebugIndicators)
 			{
-				GameObject newSprite = Instantiate(debugSpritePrototype.gameObject, debugSpritePrototype.transform.position + new Vector3(0, debugSpriteIndicator.Count * 0.3f, -0.1f), Quaternion.identity) as GameObject;
+				GameObject newSprite = Instantiate(debugSpritePrototype.gameObject, debugSpritePrototype.transform.position + new Vector3(0, debugSpriteIndicator.Count * 0.3f, -0.1f), Quaternion.identity);
 				newSprite.transform.SetParent(gameObject.transform);
 
                 newSprite.GetComponent<SpriteRenderer>().enabled = true;
@@ -276,7 +276,7 @@ public class PotionManager : SerialisationBehaviour
 			// six slots, as ResetPotionTable creates.
 			for (int index = 0; index < ingredientCurrent.Count; index++)
 			{
-				colorWeightingArray[index] = (float)ingredientCurrent[index].amount / (float)totalPotionAmount;
+				colorWeightingArray[index] = (float)ingredientCurrent[index].amount / totalPotionAmount;
 			}
 			
 			// The lerps are applied one after another, so later slots pull harder; for example, 1

@@ -65,7 +65,7 @@ public class SaveGameInfoHandler : MonoBehaviour
 			ResetSaveGame( resetMsg.saveGameKey );
 			Destroy( resetMsg.gameObject );
 			// Reset the current save game index
-			PlayerPrefs.SetString( string.Empty, string.Empty );
+			PlayerPrefs.SetString( currentSaveGameInfoNameKey, string.Empty );
 		}
 	}
 
@@ -212,7 +212,7 @@ public class SaveGameInfoHandler : MonoBehaviour
 		// Marks the list as dirty, so later Serialise calls actually write.
 		hasBeenUsed = true;
 
-		SaveGameInfo info = saveGameInfos.Find( ( SaveGameInfo info2 ) => info2.name == name );
+		SaveGameInfo info = saveGameInfos.Find( ( SaveGameInfo s ) => s.name == name );
 		if ( info != null )
 		{
 			currentLoadedGame = info;

@@ -270,9 +270,9 @@ public class SetCarryStateStoryEvent : StoryEvent
 								Debug.Log ("Missing disable sprite: " + character.name + " CarryState " + manager.name);
 						}
 				}
-				foreach (SoundSource sounds in Sounds) {
-						if (sounds != null) {
-								sounds.PlaySound ();
+				foreach (SoundSource sound in Sounds) {
+						if (sound != null) {
+								sound.PlaySound ();
 						} else {
 								Debug.Log ("Missing sound: " + character.name + " CarryState " + manager.name);
 						}

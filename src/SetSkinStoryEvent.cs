@@ -36,9 +36,9 @@ public class SetSkinStoryEvent : StoryEvent
 					characterSkinState.UpdateSkin(skin);
 			}
 			else {
-					CharacterSkeletonState temp = character.GetComponentInChildren<CharacterSkeletonState>();
-					if(temp != null){
-							temp.UpdateSkin(skin);
+					CharacterSkeletonState characterSkeletonState = character.GetComponentInChildren<CharacterSkeletonState>();
+					if(characterSkeletonState != null){
+							characterSkeletonState.UpdateSkin(skin);
 					}
 			}
 			manager.EndCurrentEvent(this);

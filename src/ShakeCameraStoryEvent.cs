@@ -8,7 +8,7 @@ public class ShakeCameraStoryEvent : StoryEvent
 {
 
 	public AnimationCurve shakeCurve;
-	private float timeLeft = 0;
+	private float elapsedTime = 0;
 	public bool endImmediadly = true;
 
 	public override string description
@@ -28,9 +28,9 @@ public class ShakeCameraStoryEvent : StoryEvent
 			manager.EndCurrentEvent(this);
 		}
 
-		timeLeft += Time.deltaTime;
+		elapsedTime += Time.deltaTime;
 
-		if (timeLeft > this.shakeCurve.lastTime())
+		if (elapsedTime > this.shakeCurve.lastTime())
 		{
 			manager.EndCurrentEvent(this);
 		}

@@ -15,9 +15,9 @@ public class SuperItemGateStoryEvent : StoryEvent
     public string[] notHaveItems;
 
     int haveItemAmount;
-    bool allHaveTokens;
+    bool allHaveItems;
     int notHaveItemAmount;
-    bool allHaveNotTokens;
+    bool allHaveNotItems;
     int tokenAmount;
 
     public SuperItemGateStoryEvent()
@@ -60,8 +60,8 @@ public class SuperItemGateStoryEvent : StoryEvent
     {
         haveItemAmount = 0;
         notHaveItemAmount = 0;
-        allHaveTokens = false;
-        allHaveNotTokens = false;
+        allHaveItems = false;
+        allHaveNotItems = false;
     }
 
     public override void OnEventUpdate()
@@ -77,20 +77,20 @@ public class SuperItemGateStoryEvent : StoryEvent
     {
         haveItemAmount = 0;
         notHaveItemAmount = 0;
-        allHaveTokens = false;
-        allHaveNotTokens = false;
+        allHaveItems = false;
+        allHaveNotItems = false;
 
         if (haveItems.Length > 0)
         {
-            foreach (string tkn in haveItems)
+            foreach (string item in haveItems)
             {
-                if (ownedByAnyone ? InventoryManager.instance.IsItemOwnedByAnyone(tkn)
-                    : InventoryManager.instance.IsItemOwnedByCharacter(tkn, CharacterNames.GetNameStringForCharacter(owningCharacter)))
+                if (ownedByAnyone ? InventoryManager.instance.IsItemOwnedByAnyone(item)
+                    : InventoryManager.instance.IsItemOwnedByCharacter(item, CharacterNames.GetNameStringForCharacter(owningCharacter)))
                 {
                     haveItemAmount++;
                     if (haveItemAmount == haveItems.Length)
                     {
-                        allHaveTokens = true;                     
+                        allHaveItems = true;                     
                     }
                 }
             }
@@ -98,15 +98,15 @@ public class SuperItemGateStoryEvent : StoryEvent
         else
         {
             // An empty haveItems list counts as satisfied.
-            allHaveTokens = true;
+            allHaveItems = true;
         }
 
         if (notHaveItems.Length > 0)
         {
-            foreach (string tkn in notHaveItems)
+            foreach (string item in notHaveItems)
             {
-                if (!(ownedByAnyone ? InventoryManager.instance.IsItemOwnedByAnyone(tkn)
-                    : InventoryManager.instance.IsItemOwnedByCharacter(tkn, CharacterNames.GetNameStringForCharacter(owningCharacter))))
+                if (!(ownedByAnyone ? InventoryManager.instance.IsItemOwnedByAnyone(item)
+                    : InventoryManager.instance.IsItemOwnedByCharacter(item, CharacterNames.GetNameStringForCharacter(owningCharacter))))
                 {
                     notHaveItemAmount++;
                     // The count can never exceed the array length inside this loop, so this reset
@@ -118,7 +118,7 @@ public class SuperItemGateStoryEvent : StoryEvent
 
                     if (notHaveItemAmount == notHaveItems.Length)
                     {
-                        allHaveNotTokens = true;                      
+                        allHaveNotItems = true;                      
                     }
                 }
             }
@@ -126,10 +126,10 @@ public class SuperItemGateStoryEvent : StoryEvent
         else
         {
             // An empty notHaveItems list counts as satisfied.
-            allHaveNotTokens = true;
+            allHaveNotItems = true;
         }
 
-        if (allHaveTokens && allHaveNotTokens)
+        if (allHaveItems && allHaveNotItems)
         {
             haveItemAmount = 0;
             notHaveItemAmount = 0;
@@ -146,14 +146,14 @@ public class SuperItemGateStoryEvent : StoryEvent
 
         // Fast forward forces the inventory into the passing state before recounting, so
         // description shows full counts.
-        foreach (string tkn in haveItems)
+        foreach (string item in haveItems)
         {
-            InventoryManager.instance.AddItemByName(tkn, true);
+            InventoryManager.instance.AddItemByName(item, true);
         }
 
-        foreach (string tkn in notHaveItems)
+        foreach (string item in notHaveItems)
         {
-            InventoryManager.instance.RemoveItemByName(tkn);
+            InventoryManager.instance.RemoveItemByName(item);
         }
 
         checkItems();

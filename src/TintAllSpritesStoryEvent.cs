@@ -62,10 +62,9 @@ public class TintAllSpritesStoryEvent : StoryEvent
         {
             Transform root = renderer.transform.root;
             string layer = renderer.sortingLayerName;
-            Transform transformRenderer = renderer.transform;
             // Skips anything under a "Highlights" or "UI Root" root object, on the
             // "InspectedObjects" sorting layer, or on the "cannotTintAll" layer.
-            if (root != null && (root.name == "Highlights" || root.name == "UI Root" || layer == "InspectedObjects" || transformRenderer.gameObject.layer == LayerMask.NameToLayer("cannotTintAll")))
+            if (root != null && (root.name == "Highlights" || root.name == "UI Root" || layer == "InspectedObjects" || renderer.gameObject.layer == LayerMask.NameToLayer("cannotTintAll")))
             {
                 continue;
             }

@@ -19,9 +19,7 @@ public class UIButtonStateHandler : SerialisationBehaviour
 	{
 		this.state = state;
 
-		UI2DSprite spriteRenderer = GetComponent<UI2DSprite>();
-
-		spriteRenderer.enabled = state;
+		GetComponent<UI2DSprite>().enabled = state;
 
 		GetComponent<BoxCollider>().enabled = state;
 	}

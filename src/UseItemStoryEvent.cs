@@ -87,9 +87,9 @@ public class UseItemStoryEvent : StoryEvent
     /// </summary>
     bool OnItemUsedOnInteraction(string itemStr)
     {
-        foreach (string tkn in itemName)
+        foreach (string item in itemName)
         {
-            if (tkn == itemStr)
+            if (item == itemStr)
             {
                 if (walkFirst)
                 {

@@ -22,7 +22,7 @@ public class UseMultipleItemStoryEvent : StoryEvent
     private MoveToPointCharacterAction walkAction;
 
     TokenCounter.Token inputDisableToken;
-    bool doIt;
+    bool isWalking;
 
     public UseMultipleItemStoryEvent()
     {
@@ -54,7 +54,7 @@ public class UseMultipleItemStoryEvent : StoryEvent
     
     public void doWalk(Vector2 destination)
     {
-        doIt = true;
+        isWalking = true;
         // disableWalk turns off all touch input until the destination is reached.
         if(disableWalk)
         {
@@ -75,7 +75,7 @@ public class UseMultipleItemStoryEvent : StoryEvent
 
     public override void OnEventEnter()
     {
-        doIt = false;
+        isWalking = false;
     }
 
     public override void OnFastForward()
@@ -95,7 +95,7 @@ public class UseMultipleItemStoryEvent : StoryEvent
             TouchManager.instance.disabledTokenCounter.RemoveToken(inputDisableToken);
         }
 
-        doIt = false;
+        isWalking = false;
         // Destination and target are cleared so a later run does not reuse them.
         walkDestination = new Vector2(0,0);
         currentInteraction = null;
@@ -132,7 +132,7 @@ public class UseMultipleItemStoryEvent : StoryEvent
 
     public override void OnRewind()
     {
-        doIt = false;
+        isWalking = false;
         walkDestination = new Vector2(0, 0);
         currentInteraction = null;
     }

@@ -43,15 +43,14 @@ namespace ChaseSequence
             foreach (Dificulty dif in difficulties)
             {
                 dif.waveDefinitions = new List<ChaseWave>();
-                foreach (var item in dif.waveDefinitionsParent)
+                foreach (Transform child in dif.waveDefinitionsParent)
                 {
-                    Transform waveDefsParent = (Transform)item;
-                    ChaseWave wave = waveDefsParent.GetComponent<ChaseWave>();
+                    ChaseWave wave = child.GetComponent<ChaseWave>();
                     if (wave != null)
                     {
                         dif.waveDefinitions.Add(wave);
                     }
-                    waveDefsParent.gameObject.SetActive(false);
+                    child.gameObject.SetActive(false);
                 }
             }
 
@@ -113,7 +112,6 @@ namespace ChaseSequence
         {
 
             ChaseObject[] objects = wave.GetComponentsInChildren<ChaseObject>();
-            Transform waveTransform = wave.transform;
 
             foreach (ChaseObject objPlacement in objects)
             {
