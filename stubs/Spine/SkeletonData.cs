@@ -34,9 +34,9 @@ namespace Spine
         public SkeletonData(string name, string[] skinNames, params Animation[] animations)
         {
             this.name = name;
-            foreach (string skin in skinNames)
+            foreach (string skinName in skinNames)
             {
-                skins.Add(new Skin(skin));
+                skins.Add(new Skin(skinName));
             }
             this.animations.AddRange(animations);
         }

@@ -389,8 +389,8 @@ namespace UnityEngine
 
         public bool Intersects(Bounds o)
         {
-            Vector3 a = min, b = max, c = o.min, d = o.max;
-            return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z;
+            Vector3 thisMin = min, thisMax = max, otherMin = o.min, otherMax = o.max;
+            return thisMin.x <= otherMax.x && thisMax.x >= otherMin.x && thisMin.y <= otherMax.y && thisMax.y >= otherMin.y && thisMin.z <= otherMax.z && thisMax.z >= otherMin.z;
         }
 
         public override string ToString()

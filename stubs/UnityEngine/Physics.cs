@@ -251,9 +251,9 @@ namespace UnityEngine
                         return float.PositiveInfinity;
                     continue;
                 }
-                double a = (l - o) / d, e = (h - o) / d;
-                t0 = Math.Max(t0, Math.Min(a, e));
-                t1 = Math.Min(t1, Math.Max(a, e));
+                double tLo = (l - o) / d, tHi = (h - o) / d;
+                t0 = Math.Max(t0, Math.Min(tLo, tHi));
+                t1 = Math.Min(t1, Math.Max(tLo, tHi));
                 if (t0 > t1)
                     return float.PositiveInfinity;
             }
@@ -268,8 +268,8 @@ namespace UnityEngine
         /// <summary>Once a frame: Enter/Stay/Exit for overlapping pairs where at least one is a trigger.</summary>
         internal static void UpdateTriggers()
         {
-            Pairs(World.colliders3D, contacts3D, (a, b, x, y) => x.Intersects(y), "OnTriggerEnter", "OnTriggerStay", "OnTriggerExit");
-            Pairs(World.colliders2D, contacts2D, (a, b, x, y) => Overlap2D(a, b), "OnTriggerEnter2D", "OnTriggerStay2D", "OnTriggerExit2D");
+            Pairs(World.colliders3D, contacts3D, (a, b, boundsA, boundsB) => boundsA.Intersects(boundsB), "OnTriggerEnter", "OnTriggerStay", "OnTriggerExit");
+            Pairs(World.colliders2D, contacts2D, (a, b, boundsA, boundsB) => Overlap2D(a, b), "OnTriggerEnter2D", "OnTriggerStay2D", "OnTriggerExit2D");
         }
 
         /// <summary>Pairs has already found their bounds overlapping in x and y; two circles are tested exactly.</summary>

@@ -403,24 +403,24 @@ namespace UnityEngine
                                 Advance(w);
                     return;
                 }
-                object y = co.routine.Current;
+                object yielded = co.routine.Current;
                 co.frame = Time.frameCount;
-                co.waitOn = y;
-                if (y is WaitForSeconds ws)
+                co.waitOn = yielded;
+                if (yielded is WaitForSeconds ws)
                 {
                     co.mode = 1;
                     co.until = Time.time + ws.seconds;
                 }
-                else if (y is WaitForEndOfFrame)
+                else if (yielded is WaitForEndOfFrame)
                 {
                     co.mode = 2;
                     endOfFrame.Add(co);
                 }
-                else if (y is CustomYieldInstruction)
+                else if (yielded is CustomYieldInstruction)
                     co.mode = 4;
-                else if (y is Coroutine || y is IEnumerator)
+                else if (yielded is Coroutine || yielded is IEnumerator)
                 {
-                    Coroutine inner = y as Coroutine ?? StartCoroutine(co.owner, (IEnumerator)y, null);
+                    Coroutine inner = yielded as Coroutine ?? StartCoroutine(co.owner, (IEnumerator)yielded, null);
                     if (inner.done)
                         continue;
                     co.mode = 3;
@@ -695,8 +695,8 @@ namespace UnityEngine
             {
                 if (child.destroyed)
                     continue;
-                GameObject cc = CloneTree(child.gameObject, map);
-                cc.transform.SetParent(ct, false);
+                GameObject childClone = CloneTree(child.gameObject, map);
+                childClone.transform.SetParent(ct, false);
             }
             return clone;
         }
