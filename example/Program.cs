@@ -26,7 +26,7 @@ public static class Program
         Start(dataFolder);
         SaveGameInfoHandler.instance.LoadGame("UnusedSaveGame0");
         EngineHost.Step(frameTime);
-        Console.WriteLine("Loaded scene: " + SceneManagerName());
+        Console.WriteLine("Loaded scene: " + ActiveSceneName());
 
         Character bertram = CharacterManager.instance.interactiveCharacter;
         StoryEventManager story = GameObject.Find("Story").GetComponent<StoryEventManager>();
@@ -202,7 +202,7 @@ public static class Program
         Console.WriteLine("Story chain at step " + story.currentIndex + " of " + story.storyEvents.Count);
     }
 
-    static string SceneManagerName()
+    static string ActiveSceneName()
     {
         return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
     }

@@ -103,7 +103,7 @@ public class AudioTests
         EngineHost.Step(TestWorld.frame);
         Assert.Equal(Object.FindObjectsOfType<AudioPlayer>(), Sounding("pop", "honk"));
 
-        for (int i = 0; i < 16; i++)
+        for (int i = 0; i < AudioPool.poolSize; i++)
         {
             anim.SendMessage("PlaySoundSource", 1);
         }
