@@ -101,7 +101,7 @@ public class CharacterMover : SerialisationBehaviour
     /// <summary>
     /// True when the clamped target is over 0.1 away from the current position.
     /// </summary>
-    public bool VarantsMove(Vector2 input)
+    public bool WarrantsMove(Vector2 input)
     {
         input = navGraph.EnsurePointInsideGraph( input, forcedDistanceToEdge );
 

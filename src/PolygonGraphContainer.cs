@@ -40,7 +40,7 @@ public class PolygonGraphContainer : GraphProvider
     void OnTouchEnd(OnTapData data)
     {
         Character character = CharacterManager.instance.interactiveCharacter;
-        if (character.mover.VarantsMove(data.worldPosition))
+        if (character.mover.WarrantsMove(data.worldPosition))
         {
             character.stateMachine.RunAction(new MoveToPointCharacterAction(character, data.worldPosition, true, false));
         }
