@@ -50,8 +50,8 @@ public class InspectInteraction : Interaction
         }
         else
         {
-            hm = CharacterManager.instance.interactiveCharacter;
-            hm.RunDialogue(subsequentClickDenialDialogue);
+            interactiveCharacter = CharacterManager.instance.interactiveCharacter;
+            interactiveCharacter.RunDialogue(subsequentClickDenialDialogue);
         }
     }
 

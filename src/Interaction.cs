@@ -47,7 +47,7 @@ public abstract class Interaction : SerialisationBehaviour
     public Vector2 pointToWalkToOffset = Vector2.zero;
     [HideInInspector]
     public bool triggeredByClick = true;
-    protected Character hm;
+    protected Character interactiveCharacter;
     [HideInInspector]
     public bool CanClick = false;
     [HideInInspector]
@@ -284,17 +284,17 @@ public abstract class Interaction : SerialisationBehaviour
     public void PointCharacterTowardsInteraction()
     {
         // point character towards interaction
-        hm = CharacterManager.instance.interactiveCharacter;
-        hm.mover.StopMovement();
-        hm.animationController.ChangeState(CharacterAnimationState.Idle);
+        interactiveCharacter = CharacterManager.instance.interactiveCharacter;
+        interactiveCharacter.mover.StopMovement();
+        interactiveCharacter.animationController.ChangeState(CharacterAnimationState.Idle);
         // Only the horizontal part is kept, so the character faces left or right, never up or
         // down.
-        Vector2 dir = transform.GetPosition2D() - hm.transform.GetPosition2D();
-        Debug.DrawLine(hm.transform.GetPosition2D(), hm.transform.GetPosition2D() + dir, Color.red, 1f);
+        Vector2 dir = transform.GetPosition2D() - interactiveCharacter.transform.GetPosition2D();
+        Debug.DrawLine(interactiveCharacter.transform.GetPosition2D(), interactiveCharacter.transform.GetPosition2D() + dir, Color.red, 1f);
         dir.y = 0;
         dir.Normalize();
 
-        hm.characterHeading.SetHeading(UVector2.GetHeading(dir));
+        interactiveCharacter.characterHeading.SetHeading(UVector2.GetHeading(dir));
     }
 
     /// <summary>
@@ -306,7 +306,7 @@ public abstract class Interaction : SerialisationBehaviour
         // Moves the last pick time back past the double-tap window, so the next tap can't count as
         // a double tap.
         lastTimePicked = Time.time - doubleTapThreshold - 1f;
-        hm = CharacterManager.instance.interactiveCharacter;
+        interactiveCharacter = CharacterManager.instance.interactiveCharacter;
 
         string itemUsed = item.nameLocalisationKey.ToString();
         bool callbackResult = false;
@@ -342,7 +342,7 @@ public abstract class Interaction : SerialisationBehaviour
             // wins when the companion is the active character.
             if (mapping == null && conversationmapping == null)
             {
-                if (hm.name == CharacterNames.GetNameStringForCharacter(CharacterNames.NamedCharacter.Gavin)
+                if (interactiveCharacter.name == CharacterNames.GetNameStringForCharacter(CharacterNames.NamedCharacter.Gavin)
                     && item.defaultGavinUseDialogue.Count > 0)
                 {
                     dialogue = item.defaultGavinUseDialogue.GetRandom();
@@ -366,14 +366,14 @@ public abstract class Interaction : SerialisationBehaviour
                 {
                     MoveToPointCharacterAction moveAction = CreateMoveAction(delegate ()
                     {
-                        hm.RunDialogue(dialogue);
+                        interactiveCharacter.RunDialogue(dialogue);
                     });
 
-                    hm.stateMachine.RunAction(moveAction);
+                    interactiveCharacter.stateMachine.RunAction(moveAction);
                 }
                 else
                 {
-                    hm.RunDialogue(dialogue);
+                    interactiveCharacter.RunDialogue(dialogue);
                 }
 
             }else if(nodecanvasConversation != null)
@@ -385,7 +385,7 @@ public abstract class Interaction : SerialisationBehaviour
                         ConversationTimelineManager.instance.RunConversation(nodecanvasConversation, null);
                     });
 
-                    hm.stateMachine.RunAction(moveAction);
+                    interactiveCharacter.stateMachine.RunAction(moveAction);
                 }
                 else
                 {
@@ -403,7 +403,7 @@ public abstract class Interaction : SerialisationBehaviour
     /// </summary>
     public MoveToPointCharacterAction CreateMoveAction(System.Action callback = null)
     {
-        hm = CharacterManager.instance.interactiveCharacter;
+        interactiveCharacter = CharacterManager.instance.interactiveCharacter;
         MoveToPointCharacterAction moveAction = null;
         // A double tap passes true as the last move argument, unless a condition is failing.
         if (TouchManager.instance.lastPickedObject == transform && Time.time - lastTimePicked < doubleTapThreshold)
@@ -415,17 +415,17 @@ public abstract class Interaction : SerialisationBehaviour
                 {
                     lastTimePicked = Time.time;
                     overrideAnimDir = false;
-                    moveAction = new MoveToPointCharacterAction(hm, (Vector2)transform.position + pointToWalkToOffset, true, overrideAnimDir);
+                    moveAction = new MoveToPointCharacterAction(interactiveCharacter, (Vector2)transform.position + pointToWalkToOffset, true, overrideAnimDir);
                     return moveAction;
                 }
             }
 
-            moveAction = new MoveToPointCharacterAction(hm, (Vector2)transform.position + pointToWalkToOffset, true, overrideAnimDir);
+            moveAction = new MoveToPointCharacterAction(interactiveCharacter, (Vector2)transform.position + pointToWalkToOffset, true, overrideAnimDir);
         }
         else
         {
             lastTimePicked = Time.time;
-            moveAction = new MoveToPointCharacterAction(hm, (Vector2)transform.position + pointToWalkToOffset, true, false);
+            moveAction = new MoveToPointCharacterAction(interactiveCharacter, (Vector2)transform.position + pointToWalkToOffset, true, false);
         }
 
         if (callback != null)
@@ -433,7 +433,7 @@ public abstract class Interaction : SerialisationBehaviour
             moveAction.onDoneEvent += callback;
         }
 
-        hm.stateMachine.RunAction(moveAction);
+        interactiveCharacter.stateMachine.RunAction(moveAction);
 
         return moveAction;
     }

@@ -7,13 +7,13 @@ public class PickUpItemInteraction : Interaction
     public Dialogue dialogue;
 
     /// <summary>
-    /// hm is set by PointCharacterTowardsInteraction, which OnTouchEnd calls before this runs.
+    /// interactiveCharacter is set by PointCharacterTowardsInteraction, which OnTouchEnd calls before this runs.
     /// </summary>
     protected override void DoInteraction()
     {
-        SpeakCharacterAction speakAction = new SpeakCharacterAction(hm, dialogue);
+        SpeakCharacterAction speakAction = new SpeakCharacterAction(interactiveCharacter, dialogue);
         speakAction.onDoneEvent += AfterHavingSpoken;
-        hm.stateMachine.RunAction(speakAction);
+        interactiveCharacter.stateMachine.RunAction(speakAction);
     }
 
     void AfterHavingSpoken()

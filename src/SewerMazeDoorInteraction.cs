@@ -16,13 +16,13 @@ public class SewerMazeDoorInteraction : Interaction
     public override void OnTouchEnd(OnTapData data)
     {
         hasActivated = false;
-        hm = CharacterManager.instance.interactiveCharacter;
+        interactiveCharacter = CharacterManager.instance.interactiveCharacter;
         if (accessible == false)
         {
             // Searches the scene on every locked tap; exactly one manager must exist or this
             // throws.
             SewerMazeDoorManager sewerManager = FindObjectOfType<SewerMazeDoorManager>();
-            sewerManager.PlayCantReachDoorDialogue(hm);
+            sewerManager.PlayCantReachDoorDialogue(interactiveCharacter);
         }
         else
         {

@@ -8,8 +8,8 @@ public class SpeakInteraction : Interaction
 
     override protected void DoInteraction()
     {
-        SpeakCharacterAction speakAction = new SpeakCharacterAction(hm, dialogue);
-        hm.stateMachine.RunAction(speakAction);
+        SpeakCharacterAction speakAction = new SpeakCharacterAction(interactiveCharacter, dialogue);
+        interactiveCharacter.stateMachine.RunAction(speakAction);
 
         // Runs after queuing the speak action, so base completion logic follows the dialogue
         // start.

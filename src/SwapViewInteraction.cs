@@ -11,8 +11,8 @@ public class SwapViewInteraction : Interaction
     /// </summary>
     protected override void DoInteraction()
     {
-        SpeakCharacterAction speakAction = new SpeakCharacterAction(hm, firstInteractionDialogue);
-        hm.stateMachine.RunAction(speakAction);
+        SpeakCharacterAction speakAction = new SpeakCharacterAction(interactiveCharacter, firstInteractionDialogue);
+        interactiveCharacter.stateMachine.RunAction(speakAction);
 
         base.DoInteraction();
     }
@@ -22,8 +22,8 @@ public class SwapViewInteraction : Interaction
         // With walk-to off, the line plays right away; otherwise the character walks back first.
         if (!walkToBeforeInteracting)
         {
-            SpeakCharacterAction speakAction = new SpeakCharacterAction(hm, subsequentInteractionDialogue);
-            hm.stateMachine.RunAction(speakAction);
+            SpeakCharacterAction speakAction = new SpeakCharacterAction(interactiveCharacter, subsequentInteractionDialogue);
+            interactiveCharacter.stateMachine.RunAction(speakAction);
             base.DoInteraction();
         }
         else
@@ -32,15 +32,15 @@ public class SwapViewInteraction : Interaction
             // time.
             MoveToPointCharacterAction moveAction = CreateMoveAction();
             moveAction.onDoneEvent += ReachedInteractionAgain;
-            hm.stateMachine.RunAction(moveAction);
+            interactiveCharacter.stateMachine.RunAction(moveAction);
         }
         
     }
 
     void ReachedInteractionAgain()
     {
-        SpeakCharacterAction speakAction = new SpeakCharacterAction(hm, subsequentInteractionDialogue);
-        hm.stateMachine.RunAction(speakAction);
+        SpeakCharacterAction speakAction = new SpeakCharacterAction(interactiveCharacter, subsequentInteractionDialogue);
+        interactiveCharacter.stateMachine.RunAction(speakAction);
         base.DoInteraction();
     }
 }

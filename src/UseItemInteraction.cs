@@ -32,14 +32,14 @@ public class UseItemInteraction : Interaction
 
         interactedWithOnce = true;
 
-        SpeakCharacterAction speakAction = new SpeakCharacterAction(hm, dialogue);
-        hm.stateMachine.RunAction(speakAction);
+        SpeakCharacterAction speakAction = new SpeakCharacterAction(interactiveCharacter, dialogue);
+        interactiveCharacter.stateMachine.RunAction(speakAction);
     }
 
     protected override void DoInteractionAfterActivated()
     {
-        SpeakCharacterAction speakAction = new SpeakCharacterAction(hm, dialogueAfterActivated);
-        hm.stateMachine.RunAction(speakAction);
+        SpeakCharacterAction speakAction = new SpeakCharacterAction(interactiveCharacter, dialogueAfterActivated);
+        interactiveCharacter.stateMachine.RunAction(speakAction);
     }
 
     void RightItemUsed(InventoryItem item)
@@ -55,7 +55,7 @@ public class UseItemInteraction : Interaction
     /// </summary>
     override public bool OnUseItem(InventoryItem item)
     {
-        hm = CharacterManager.instance.interactiveCharacter;
+        interactiveCharacter = CharacterManager.instance.interactiveCharacter;
         print("checking item");
 
         if (correctItemKey == item.nameLocalisationKey)
@@ -70,8 +70,8 @@ public class UseItemInteraction : Interaction
 
     void OnReachedinteraction()
     {
-        SpeakCharacterAction speakAction = new SpeakCharacterAction(hm, correctItemDialogue);
-        hm.stateMachine.RunAction(speakAction);
+        SpeakCharacterAction speakAction = new SpeakCharacterAction(interactiveCharacter, correctItemDialogue);
+        interactiveCharacter.stateMachine.RunAction(speakAction);
         // The handler is added after RunAction, so it is only called if the speech ends later than
         // this call.
         speakAction.onDoneEvent += OnSpeakDone;
