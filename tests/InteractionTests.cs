@@ -5,7 +5,7 @@ using Xunit;
 using static TestWorld;
 using N = CharacterNames.NamedCharacter;
 
-public class Rec : MonoBehaviour
+public class TouchRecorder : MonoBehaviour
 {
     public string log = "";
     void OnTouchStart(OnTapData d) { log += "s"; }
@@ -27,14 +27,14 @@ public class Yes : InteractionCondition
 [Collection("Engine")]
 public class InteractionTests
 {
-    static Character B, G;
+    static Character Bertram, Gavin;
     static InventoryManager Inv { get { return InventoryManager.instance; } }
     static string Said { get { return DialogueManager.instance.currentLine; } }
     static Character Who { get { return DialogueManager.instance.currentSpeaker; } }
     static bool Locked { get { return TouchManager.instance.InputDisabled; } }
 
-    static SpeakInteraction Sp(string name, float x) { return P<SpeakInteraction>(name, x); }
-    static bool On(string name) { return F<Collider2D>(name).enabled; }
+    static SpeakInteraction Speaker(string name, float x) { return Place<SpeakInteraction>(name, x); }
+    static bool On(string name) { return Find<Collider2D>(name).enabled; }
 
     static void Room(System.Action props)
     {
@@ -49,36 +49,36 @@ public class InteractionTests
             {
                 InventoryItem i = ScriptableObject.CreateInstance<InventoryItem>();
                 i.nameLocalisationKey = k;
-                i.defaultUseDialogue.Add(L(k + "?"));
-                i.defaultGavinUseDialogue.Add(L("G" + k));
+                i.defaultUseDialogue.Add(Line(k + "?"));
+                i.defaultGavinUseDialogue.Add(Line("G" + k));
                 m.GetComponent<InventoryManager>().items.Add(i);
             }
             Program.BuildFloor(new Vector2(-6, -4), new Vector2(6, -4), new Vector2(6, 3), new Vector2(-6, 3));
-            B = Program.BuildCharacter("Bertram", new Vector2(-4, -3));
-            G = Program.BuildCharacter("Gavin", new Vector2(-2, -3));
+            Bertram = Program.BuildCharacter("Bertram", new Vector2(-4, -3));
+            Gavin = Program.BuildCharacter("Gavin", new Vector2(-2, -3));
             props();
         });
     }
 
-    static void S(float seconds) { TestWorld.Seconds(seconds); }
+    static void Wait(float seconds) { TestWorld.Seconds(seconds); }
 
     static void Tap(string name)
     {
         Program.Tap(GameObject.Find(name).transform.position);
-        S(0.01f);
+        Wait(0.01f);
     }
 
     static void Use(string key, string name)
     {
-        S(0.4f);
+        Wait(0.4f);
         Inv.SelectItem(key);
         Tap(name);
     }
 
     static CharacterDialogueContainer Barks(params string[] names)
     {
-        CharacterDialogueContainer box = G.gameObject.AddComponent<CharacterDialogueContainer>();
-        box.categories = names.Select(n => new CharacterDialogueContainer.Category { name = n, dialogues = new[] { L(n + "!"), L(n + "?") }.ToList() }).ToList();
+        CharacterDialogueContainer box = Gavin.gameObject.AddComponent<CharacterDialogueContainer>();
+        box.categories = names.Select(n => new CharacterDialogueContainer.Category { name = n, dialogues = new[] { Line(n + "!"), Line(n + "?") }.ToList() }).ToList();
         return box;
     }
 
@@ -87,21 +87,21 @@ public class InteractionTests
     {
         Room(() =>
         {
-            P<Rec>("Wheel", 0, 0).gameObject.AddComponent<BoxCollider2D>().size = new Vector2(6, 6);
-            F<Rec>("Wheel").gameObject.AddComponent<BoxCollider>();
-            P<SpeakInteraction>("Bell", 5, -2);
-            P<TouchPromptCircle>("BellHighlight", 0);
+            Place<TouchRecorder>("Wheel", 0, 0).gameObject.AddComponent<BoxCollider2D>().size = new Vector2(6, 6);
+            Find<TouchRecorder>("Wheel").gameObject.AddComponent<BoxCollider>();
+            Place<SpeakInteraction>("Bell", 5, -2);
+            Place<TouchPromptCircle>("BellHighlight", 0);
         });
-        Rec wheel = F<Rec>("Wheel");
+        TouchRecorder wheel = Find<TouchRecorder>("Wheel");
         for (int a = 0; a >= -360; a -= 15)
-            Ptr(2 * Mathf.Cos(a * Mathf.Deg2Rad), 2 * Mathf.Sin(a * Mathf.Deg2Rad), true);
-        Ptr(0, 0, true); Ptr(0, 0, false);
+            Pointer(2 * Mathf.Cos(a * Mathf.Deg2Rad), 2 * Mathf.Sin(a * Mathf.Deg2Rad), true);
+        Pointer(0, 0, true); Pointer(0, 0, false);
         Assert.Equal("scccche", wheel.log);
-        Ptr(2, 0, true); S(1.2f);
-        Assert.True(F<TouchPromptCircle>("BellHighlight").shown);
-        Ptr(2, 0, false);
+        Pointer(2, 0, true); Wait(1.2f);
+        Assert.True(Find<TouchPromptCircle>("BellHighlight").shown);
+        Pointer(2, 0, false);
         wheel.log = "";
-        B.RunDialogue(L("Hm"));
+        Bertram.RunDialogue(Line("Hm"));
         Tap("Wheel");
         Assert.True(wheel.log == "" && !DialogueManager.instance.IsRunningDialouge);
         Tap("Wheel");
@@ -115,34 +115,34 @@ public class InteractionTests
         StoryEventManager story = null;
         Room(() =>
         {
-            SpeakInteraction clock = Sp("Clock", -3);
-            clock.dialogue = L("Tick");
+            SpeakInteraction clock = Speaker("Clock", -3);
+            clock.dialogue = Line("Tick");
             clock.walkToBeforeInteracting = true;
             clock.pointToWalkToOffset = Vector2.down;
-            Sp("Gate", -5).conditions = new[] { P<No>("No", 0) };
-            InspectInteraction note = P<InspectInteraction>("Note", 0);
-            note.inspectPopup = P<InspectPopup>("Popup", 0);
-            PickUpItemInteraction key = P<SpriteRenderer>("Key", 2).gameObject.AddComponent<PickUpItemInteraction>();
+            Speaker("Gate", -5).conditions = new[] { Place<No>("No", 0) };
+            InspectInteraction note = Place<InspectInteraction>("Note", 0);
+            note.inspectPopup = Place<InspectPopup>("Popup", 0);
+            PickUpItemInteraction key = Place<SpriteRenderer>("Key", 2).gameObject.AddComponent<PickUpItemInteraction>();
             key.itemNameLocalisationKey = "Key";
-            MoveToPointInteraction stairs = P<MoveToPointInteraction>("Stairs", 4);
+            MoveToPointInteraction stairs = Place<MoveToPointInteraction>("Stairs", 4);
             stairs.pointToWalkToOffset = Vector2.down;
-            stairs.walkInteractionToActivate = P<MoveToPointInteraction>("Landing", 4, 2.5f);
+            stairs.walkInteractionToActivate = Place<MoveToPointInteraction>("Landing", 4, 2.5f);
             stairs.walkInteractionToActivate.clickable = false;
             story = Program.BuildStory("Story", new InteractionConditionStoryEvent { interaction = note });
         });
-        Tap("Clock"); S(1.2f);
-        Assert.True(Said == "Tick" && (Vector2)B.transform.position == new Vector2(-3, 0));
-        S(0.4f); Tap("Gate"); Ptr(-1, -2, true); Ptr(-1, -2, false);
-        Assert.True(Said == null && !F<Interaction>("Gate").hasActivated);
+        Tap("Clock"); Wait(1.2f);
+        Assert.True(Said == "Tick" && (Vector2)Bertram.transform.position == new Vector2(-3, 0));
+        Wait(0.4f); Tap("Gate"); Pointer(-1, -2, true); Pointer(-1, -2, false);
+        Assert.True(Said == null && !Find<Interaction>("Gate").hasActivated);
         Tap("Note");
         Assert.True(GameObject.Find("Popup") != null && story.currentIndex == 0);
-        F<InspectPopup>("Popup").Close();
-        Tap("Key"); S(0.1f);
-        Assert.True(story.currentEvent == null && Inv.IsItemOwnedByCharacter("Key", "Bertram") && !F<Renderer>("Key").enabled);
+        Find<InspectPopup>("Popup").Close();
+        Tap("Key"); Wait(0.1f);
+        Assert.True(story.currentEvent == null && Inv.IsItemOwnedByCharacter("Key", "Bertram") && !Find<Renderer>("Key").enabled);
         Tap("Stairs");
         Assert.True(Locked && !On("Landing"));
-        S(4);
-        Assert.True((Vector2)B.transform.position == new Vector2(4, 0) && On("Landing") && !Locked);
+        Wait(4);
+        Assert.True((Vector2)Bertram.transform.position == new Vector2(4, 0) && On("Landing") && !Locked);
         Assert.Empty(EngineHost.errors);
     }
 
@@ -152,39 +152,39 @@ public class InteractionTests
         StoryEventManager story = null;
         Room(() =>
         {
-            UseItemInteraction lockI = P<UseItemInteraction>("Lock", -3);
+            UseItemInteraction lockI = Place<UseItemInteraction>("Lock", -3);
             lockI.correctItemKey = "Key";
-            lockI.correctItemDialogue = L("Click");
-            SpeakInteraction chest = Sp("Chest", -1);
-            chest.wrongItemDialogueMappings.Add(new KeyDialogueMapping { key = "Coin", dialogue = L("No") });
-            Sp("Box", 1);
-            EnterOtherSceneInteraction door = P<EnterOtherSceneInteraction>("Door", 5);
+            lockI.correctItemDialogue = Line("Click");
+            SpeakInteraction chest = Speaker("Chest", -1);
+            chest.wrongItemDialogueMappings.Add(new KeyDialogueMapping { key = "Coin", dialogue = Line("No") });
+            Speaker("Box", 1);
+            EnterOtherSceneInteraction door = Place<EnterOtherSceneInteraction>("Door", 5);
             door.otherSceneName = "Hall";
-            door.conditions = new[] { P<Yes>("Yes", 0) };
-            story = Program.BuildStory("Story", new UseItemStoryEvent { interaction = Sp("Altar", 3), itemName = new[] { "Coin" } });
+            door.conditions = new[] { Place<Yes>("Yes", 0) };
+            story = Program.BuildStory("Story", new UseItemStoryEvent { interaction = Speaker("Altar", 3), itemName = new[] { "Coin" } });
         });
         EngineHost.RegisterScene("Hall", Program.BuildCameras);
         Inv.AddItemByName("Key", true);
-        Use("Coin", "Altar"); S(0.01f);
+        Use("Coin", "Altar"); Wait(0.01f);
         Assert.True(story.currentEvent == null && Said == null && Inv.selectedItem == null);
         Use("Coin", "Chest");
         Assert.True(Said == "No" && Inv.selectedItem == null);
         int heard = 0, done = 0;
-        F<Interaction>("Lock").onItemUsed += k => ++heard < 0;
-        F<Interaction>("Lock").onDoneEvent += () => done++;
+        Find<Interaction>("Lock").onItemUsed += k => ++heard < 0;
+        Find<Interaction>("Lock").onDoneEvent += () => done++;
         Use("Coin", "Lock");
         Assert.True(heard == 1 && Inv.selectedItem == null);
         Use("Key", "Lock");
         Assert.Equal("Click", Said);
-        S(0.4f);
+        Wait(0.4f);
         Assert.True(done == 1 && !Inv.IsItemOwnedByCharacter("Key", "Bertram"));
-        CharacterManager.instance.SetInteractiveCharacter(G, false);
+        CharacterManager.instance.SetInteractiveCharacter(Gavin, false);
         Use("Coin", "Box");
         Assert.Equal("GCoin", Said);
         Use("Coin", "Door");
         // Its conditions pass, so the item is put away as the door is used.
         Assert.Null(Inv.selectedItem);
-        S(0.01f);
+        Wait(0.01f);
         Assert.Equal("Hall", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         Assert.Empty(EngineHost.errors);
     }
@@ -194,20 +194,20 @@ public class InteractionTests
     {
         Room(() =>
         {
-            P<SpriteRenderer>("Key", 2).gameObject.AddComponent<PickUpItemInteraction>().itemNameLocalisationKey = "Key";
-            Sp("Lock", -3);
+            Place<SpriteRenderer>("Key", 2).gameObject.AddComponent<PickUpItemInteraction>().itemNameLocalisationKey = "Key";
+            Speaker("Lock", -3);
         });
         InventoryGUIItem[] Shown() { return GameObject.Find("ItemGrid").GetComponentsInChildren<InventoryGUIItem>(); }
         string used = null;
-        F<Interaction>("Lock").onItemUsed += k => (used = k) != null;
-        Tap("Key"); S(0.4f);
+        Find<Interaction>("Lock").onItemUsed += k => (used = k) != null;
+        Tap("Key"); Wait(0.4f);
         InventoryGUI.instance.Open();
         Assert.Equal("Key", Shown().Single().itemKey);
         Shown()[0].SendMessage("OnClick");
         Tap("Lock");
         Assert.Equal("Key", used);
         Inv.AddItemByName("Coin", "Gavin", true);
-        CharacterManager.instance.SetInteractiveCharacter(G, false);
+        CharacterManager.instance.SetInteractiveCharacter(Gavin, false);
         Assert.Equal("Coin", Shown().Single().itemKey);
         Assert.Empty(EngineHost.errors);
     }
@@ -217,21 +217,21 @@ public class InteractionTests
     {
         Room(() =>
         {
-            G.gameObject.AddComponent<SelectGavinInteraction>().dialogueContainer = Barks("SelectResponses", "DenyResponses");
-            Sp("Bell", 0).wrongItemDialogueMappings.Add(new KeyDialogueMapping { key = "Gavin", dialogue = L("Ring") });
-            P<EnterOtherSceneInteraction>("Door", 4);
-            Sp("Pot", 2);
+            Gavin.gameObject.AddComponent<SelectGavinInteraction>().dialogueContainer = Barks("SelectResponses", "DenyResponses");
+            Speaker("Bell", 0).wrongItemDialogueMappings.Add(new KeyDialogueMapping { key = "Gavin", dialogue = Line("Ring") });
+            Place<EnterOtherSceneInteraction>("Door", 4);
+            Speaker("Pot", 2);
         });
         Inv.items[2].defaultUseDialogue.Clear();
         Tap("Gavin");
-        Assert.True(Inv.selectedItem.nameLocalisationKey == "Gavin" && Said[0] == 'S' && Who == G);
+        Assert.True(Inv.selectedItem.nameLocalisationKey == "Gavin" && Said[0] == 'S' && Who == Gavin);
         Tap("Bell");
-        Assert.True(Said == "Ring" && Who == B && Inv.selectedItem == null);
-        S(0.4f); Tap("Gavin"); Tap("Door");
+        Assert.True(Said == "Ring" && Who == Bertram && Inv.selectedItem == null);
+        Wait(0.4f); Tap("Gavin"); Tap("Door");
         Assert.True(Said[0] == 'S' && Inv.selectedItem == null);
         Assert.Empty(EngineHost.errors);
-        S(0.4f); Tap("Gavin"); Tap("Pot");
-        Assert.True(Said[0] == 'D' && Who == G && Inv.selectedItem == null);
+        Wait(0.4f); Tap("Gavin"); Tap("Pot");
+        Assert.True(Said[0] == 'D' && Who == Gavin && Inv.selectedItem == null);
     }
 
     [Fact]
@@ -251,19 +251,19 @@ public class InteractionTests
             new InventorySelectItemConditionEvent(),
             new InventoryInteractionConditionStoryEvent(),
             new GiveHeadPartStoryEvent { bodyPartIndex = 2 }));
-        S(0.1f);
+        Wait(0.1f);
         // Gavin holds the key: both steps that take anyone's key passed.
         Assert.True(story.currentIndex == 6 && Inv.IsItemOwnedByCharacter("Key", "Gavin"));
         Assert.Equal(new[] { "InventoryManager: unknown item Nope" }, EngineHost.errors);
-        story.FastForward(); S(0.1f);
+        story.FastForward(); Wait(0.1f);
         Assert.True(story.currentIndex == 7 && Inv.IsItemOwnedByCharacter("Coin", "Gavin"));
         // The gate that passed on entry stopped listening then: the coin did not recount it.
         Assert.Equal("Have 0/1, NotHave 0/1", story.storyEvents[5].description);
         Inv.RemoveItemByName("Coin");
         Assert.True(story.currentIndex == 9 && !Inv.IsItemOwnedByCharacter("Key", "Gavin"));
-        InventoryGUI.instance.SelectItem("Coin"); S(0.1f);
+        InventoryGUI.instance.SelectItem("Coin"); Wait(0.1f);
         Assert.True(story.currentIndex == 10 && !InventoryGUIDeadHeadPanel.instance.opened);
-        InventoryGUI.instance.Open(); S(0.1f);
+        InventoryGUI.instance.Open(); Wait(0.1f);
         Assert.True(story.currentEvent == null && InventoryGUIDeadHeadPanel.instance.HasBodyPart(2));
     }
 
@@ -273,11 +273,11 @@ public class InteractionTests
         StoryEventManager story = null;
         Room(() =>
         {
-            Interaction[] i = "ABCDE".Select(n => (Interaction)Sp(n.ToString(), n - 'C')).ToArray();
+            Interaction[] i = "ABCDE".Select(n => (Interaction)Speaker(n.ToString(), n - 'C')).ToArray();
             i[0].clickable = i[2].activated = false;
-            P<TouchPromptCircle>("AHighlight", 0);
-            P<TouchPromptCircle>("BHighlight", 0);
-            P<BoxCollider2D>("Click", 5, -1).gameObject.AddComponent<OnClickContinueStoryChain>();
+            Place<TouchPromptCircle>("AHighlight", 0);
+            Place<TouchPromptCircle>("BHighlight", 0);
+            Place<BoxCollider2D>("Click", 5, -1).gameObject.AddComponent<OnClickContinueStoryChain>();
             story = Program.BuildStory("Story",
                 new InteractionClickStateStoryEvent { interaction = i[3], clickable = false },
                 new InteractionStateStoryEvent { Interactions = new[] {
@@ -286,25 +286,25 @@ public class InteractionTests
                 new MultipleInteractionActiveStateStoryEvent { ActivateInteractions = new[] { i[2] }, DeactivateInteractions = new[] { i[4], null } },
                 new MultipleInteractionClickStateStoryEvent { EnableInteractions = new[] { i[0] }, DisableInteractions = new Interaction[0] },
                 new InteractionConditionStoryEvent { interaction = i[0] },
-                new OnModularClickConditionStoryEvent { clickListener = F<OnClickContinueStoryChain>("Click") },
+                new OnModularClickConditionStoryEvent { clickListener = Find<OnClickContinueStoryChain>("Click") },
                 new HighlightSomeInteractionsStoryEvent { interactionsToHighlight = new[] { i[0] }, highlightTime = 0.5f },
                 new HighlightSomeInteractionsStoryEvent { interactionsToHighlight = new[] { i[1] }, highlightTime = 5 },
-                new TriggerInspectStoryEvent { inspectPopup = P<InspectPopup>("Pop", 0) });
+                new TriggerInspectStoryEvent { inspectPopup = Place<InspectPopup>("Pop", 0) });
         });
-        S(0.1f);
+        Wait(0.1f);
         Assert.Equal(new[] { true, false, true, false, false }, "ABCDE".Select(n => On(n.ToString())));
         Assert.Equal(4, story.currentIndex);
         Tap("A"); Tap("Click");
-        Assert.True(story.currentIndex == 6 && F<TouchPromptCircle>("AHighlight").shown && !TouchManager.instance.inputEnabled);
-        S(0.8f);
-        Assert.True(story.currentIndex == 7 && !F<TouchPromptCircle>("AHighlight").shown && F<TouchPromptCircle>("BHighlight").shown);
+        Assert.True(story.currentIndex == 6 && Find<TouchPromptCircle>("AHighlight").shown && !TouchManager.instance.inputEnabled);
+        Wait(0.8f);
+        Assert.True(story.currentIndex == 7 && !Find<TouchPromptCircle>("AHighlight").shown && Find<TouchPromptCircle>("BHighlight").shown);
         Assert.False(TouchManager.instance.inputEnabled);
         // Skipping the second highlight hides it and gives back the input the first one restored.
         story.FastForward();
         Assert.True(story.currentIndex == 8 && TouchManager.instance.inputEnabled);
-        S(0.4f);
-        Assert.False(F<TouchPromptCircle>("BHighlight").shown);
-        F<InspectPopup>("Pop").Close();
+        Wait(0.4f);
+        Assert.False(Find<TouchPromptCircle>("BHighlight").shown);
+        Find<InspectPopup>("Pop").Close();
         Assert.Null(story.currentEvent);
         Assert.Empty(EngineHost.errors);
     }
@@ -320,15 +320,15 @@ public class InteractionTests
         foreach (string name in new[] { "Bertram", "Gavin" })
         {
             talk.timelines.Add(new ConversationTimeline { characterName = name });
-            talk.timelines.Last().events.Add(new ConversationTimelineEvent { dialogue = L(name), startTime = talk.LastTime + 0.2f, duration = 0.3f });
+            talk.timelines.Last().events.Add(new ConversationTimelineEvent { dialogue = Line(name), startTime = talk.LastTime + 0.2f, duration = 0.3f });
         }
         talk.AdjustTime(0.2f, 0.5f);
         ConversationTimelineManager.instance.RunConversation(talk, null);
-        S(0.25f);
-        Assert.True(Said == "Bertram" && Who == B);
-        S(0.4f);
+        Wait(0.25f);
+        Assert.True(Said == "Bertram" && Who == Bertram);
+        Wait(0.4f);
         Assert.Null(Said);
-        S(0.6f);
-        Assert.True(Said == "Gavin" && Who == G);
+        Wait(0.6f);
+        Assert.True(Said == "Gavin" && Who == Gavin);
     }
 }

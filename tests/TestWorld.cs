@@ -34,7 +34,7 @@ public static class TestWorld
     /// <summary>
     /// A line of 0.3 s.
     /// </summary>
-    public static Dialogue L(string text)
+    public static Dialogue Line(string text)
     {
         Dialogue d = ScriptableObject.CreateInstance<Dialogue>();
         d.text = text;
@@ -45,7 +45,7 @@ public static class TestWorld
     /// <summary>
     /// A new object named name with a T at (x, y); an Interaction gets an empty list of wrong-item conversations.
     /// </summary>
-    public static T P<T>(string name, float x, float y = 1) where T : Component
+    public static T Place<T>(string name, float x, float y = 1) where T : Component
     {
         T c = new GameObject(name).AddComponent<T>();
         c.transform.position = new Vector3(x, y, 0);
@@ -54,12 +54,12 @@ public static class TestWorld
         return c;
     }
 
-    public static T F<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
+    public static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
 
     /// <summary>
     /// Puts the pointer at world (x, y), pressed or not, and runs 0.01 s.
     /// </summary>
-    public static void Ptr(float x, float y, bool held)
+    public static void Pointer(float x, float y, bool held)
     {
         EngineHost.SetPointer(Camera.main.WorldToScreenPoint(new Vector3(x, y, 0)), held);
         Seconds(0.01f);
