@@ -30,18 +30,16 @@ public class InteractionMoreTests
         });
     }
 
-    static void Wait(float seconds) { TestWorld.Seconds(seconds); }
-
     static void Tap(string name)
     {
-        Wait(0.4f);
+        Seconds(0.4f);
         Program.Tap(GameObject.Find(name).transform.position);
-        Wait(0.01f);
+        Seconds(0.01f);
     }
 
     static void Use(string key, string name)
     {
-        Wait(0.4f);
+        Seconds(0.4f);
         Inv.SelectItem(key);
         Tap(name);
     }
@@ -66,11 +64,11 @@ public class InteractionMoreTests
         Use("Key", "Vat");
         Assert.True(Said == "Key?" && story.currentIndex == 0);
         Tap("Bell");
-        Use("Pen", "Vat"); Wait(0.05f);
+        Use("Pen", "Vat"); Seconds(0.05f);
         Assert.True(Said == "Hmm" && story.currentIndex == 1 && Inv.selectedItem == null);
         Use("Coin", "Vat");
         Assert.True(TouchManager.instance.InputDisabled && !TouchManager.instance.inputEnabled && Said == null && Inv.selectedItem == null);
-        Wait(4);
+        Seconds(4);
         Assert.True((Vector2)Bertram.transform.position == new Vector2(3, 0) && !TouchManager.instance.InputDisabled && story.currentEvent == null);
         Assert.Empty(EngineHost.errors);
     }
@@ -106,9 +104,9 @@ public class InteractionMoreTests
         Pointer(3, 0.5f, true);
         Pointer(3, 0.5f, false);
         Assert.True(Tint() == Color.white && (Vector2)Find<Transform>("Swipe").position == new Vector2(3, 0.5f));
-        EngineHost.SetKey(KeyCode.Space, true); Wait(0.3f);
+        EngineHost.SetKey(KeyCode.Space, true); Seconds(0.3f);
         Assert.True(Find<TouchPromptCircle>("BellHighlight").shown);
-        EngineHost.SetKey(KeyCode.Space, false); Wait(0.3f);
+        EngineHost.SetKey(KeyCode.Space, false); Seconds(0.3f);
         Assert.False(Find<TouchPromptCircle>("BellHighlight").shown);
         Assert.Empty(EngineHost.errors);
     }
@@ -145,7 +143,7 @@ public class InteractionMoreTests
         anim.SendMessage("InteractionAffect", (object)0);
         anim.SendMessage("InteractionClickType", "Clickable");
         Assert.True(Find<Collider2D>("Swap").enabled);
-        Wait(0.01f);
+        Seconds(0.01f);
         Assert.True(!Find<Collider2D>("Swap").enabled && !Find<Interaction>("Swap").clickable);
         Tap("Swap");
         Assert.Equal(5, done);
@@ -167,11 +165,11 @@ public class InteractionMoreTests
                 new TriggerPrefabInspectStoryEvent { inspectPopup = popup },
                 new HintStoryEvent { hint = hint, setActive = false });
         });
-        Wait(0.1f);
+        Seconds(0.1f);
         Transform popupT = Find<Transform>("Popup");
         Assert.True(Find<Hint>("Hint").Activated && Find<Hint>("Hint").hintObject.activeSelf && story.currentIndex == 1 && popupT.childCount == 1);
         popupT.GetChild(0).gameObject.SendMessageUpwards("Close");
-        Wait(0.1f);
+        Seconds(0.1f);
         Assert.True(story.currentEvent == null && popupT.childCount == 0 && !Find<Hint>("Hint").hintObject.activeSelf);
         Assert.Empty(EngineHost.errors);
     }
@@ -190,9 +188,9 @@ public class InteractionMoreTests
             } };
             Program.BuildStory("States", step, new UpdateSaveDataStoryEvent());
         });
-        Wait(0.2f);
+        Seconds(0.2f);
         LevelLoadManager.LoadLevel(Program.roomScene);
-        Wait(0.2f);
+        Seconds(0.2f);
         Interaction key = Find<Interaction>(Program.itemKey);
         Assert.True(!key.PuzzleActiveState && !key.CarryActiveState && !Find<Collider2D>(Program.itemKey).enabled);
         Assert.Empty(EngineHost.errors);

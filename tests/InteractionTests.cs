@@ -60,17 +60,15 @@ public class InteractionTests
         });
     }
 
-    static void Wait(float seconds) { TestWorld.Seconds(seconds); }
-
     static void Tap(string name)
     {
         Program.Tap(GameObject.Find(name).transform.position);
-        Wait(0.01f);
+        Seconds(0.01f);
     }
 
     static void Use(string key, string name)
     {
-        Wait(0.4f);
+        Seconds(0.4f);
         Inv.SelectItem(key);
         Tap(name);
     }
@@ -97,7 +95,7 @@ public class InteractionTests
             Pointer(2 * Mathf.Cos(a * Mathf.Deg2Rad), 2 * Mathf.Sin(a * Mathf.Deg2Rad), true);
         Pointer(0, 0, true); Pointer(0, 0, false);
         Assert.Equal("scccche", wheel.log);
-        Pointer(2, 0, true); Wait(1.2f);
+        Pointer(2, 0, true); Seconds(1.2f);
         Assert.True(Find<TouchPromptCircle>("BellHighlight").shown);
         Pointer(2, 0, false);
         wheel.log = "";
@@ -130,18 +128,18 @@ public class InteractionTests
             stairs.walkInteractionToActivate.clickable = false;
             story = Program.BuildStory("Story", new InteractionConditionStoryEvent { interaction = note });
         });
-        Tap("Clock"); Wait(1.2f);
+        Tap("Clock"); Seconds(1.2f);
         Assert.True(Said == "Tick" && (Vector2)Bertram.transform.position == new Vector2(-3, 0));
-        Wait(0.4f); Tap("Gate"); Pointer(-1, -2, true); Pointer(-1, -2, false);
+        Seconds(0.4f); Tap("Gate"); Pointer(-1, -2, true); Pointer(-1, -2, false);
         Assert.True(Said == null && !Find<Interaction>("Gate").hasActivated);
         Tap("Note");
         Assert.True(GameObject.Find("Popup") != null && story.currentIndex == 0);
         Find<InspectPopup>("Popup").Close();
-        Tap("Key"); Wait(0.1f);
+        Tap("Key"); Seconds(0.1f);
         Assert.True(story.currentEvent == null && Inv.IsItemOwnedByCharacter("Key", "Bertram") && !Find<Renderer>("Key").enabled);
         Tap("Stairs");
         Assert.True(Locked && !On("Landing"));
-        Wait(4);
+        Seconds(4);
         Assert.True((Vector2)Bertram.transform.position == new Vector2(4, 0) && On("Landing") && !Locked);
         Assert.Empty(EngineHost.errors);
     }
@@ -165,7 +163,7 @@ public class InteractionTests
         });
         EngineHost.RegisterScene("Hall", Program.BuildCameras);
         Inv.AddItemByName("Key", true);
-        Use("Coin", "Altar"); Wait(0.01f);
+        Use("Coin", "Altar"); Seconds(0.01f);
         Assert.True(story.currentEvent == null && Said == null && Inv.selectedItem == null);
         Use("Coin", "Chest");
         Assert.True(Said == "No" && Inv.selectedItem == null);
@@ -176,7 +174,7 @@ public class InteractionTests
         Assert.True(heard == 1 && Inv.selectedItem == null);
         Use("Key", "Lock");
         Assert.Equal("Click", Said);
-        Wait(0.4f);
+        Seconds(0.4f);
         Assert.True(done == 1 && !Inv.IsItemOwnedByCharacter("Key", "Bertram"));
         CharacterManager.instance.SetInteractiveCharacter(Gavin, false);
         Use("Coin", "Box");
@@ -184,7 +182,7 @@ public class InteractionTests
         Use("Coin", "Door");
         // Its conditions pass, so the item is put away as the door is used.
         Assert.Null(Inv.selectedItem);
-        Wait(0.01f);
+        Seconds(0.01f);
         Assert.Equal("Hall", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         Assert.Empty(EngineHost.errors);
     }
@@ -200,7 +198,7 @@ public class InteractionTests
         InventoryGUIItem[] Shown() { return GameObject.Find("ItemGrid").GetComponentsInChildren<InventoryGUIItem>(); }
         string used = null;
         Find<Interaction>("Lock").onItemUsed += k => (used = k) != null;
-        Tap("Key"); Wait(0.4f);
+        Tap("Key"); Seconds(0.4f);
         InventoryGUI.instance.Open();
         Assert.Equal("Key", Shown().Single().itemKey);
         Shown()[0].SendMessage("OnClick");
@@ -227,10 +225,10 @@ public class InteractionTests
         Assert.True(Inv.selectedItem.nameLocalisationKey == "Gavin" && Said[0] == 'S' && Who == Gavin);
         Tap("Bell");
         Assert.True(Said == "Ring" && Who == Bertram && Inv.selectedItem == null);
-        Wait(0.4f); Tap("Gavin"); Tap("Door");
+        Seconds(0.4f); Tap("Gavin"); Tap("Door");
         Assert.True(Said[0] == 'S' && Inv.selectedItem == null);
         Assert.Empty(EngineHost.errors);
-        Wait(0.4f); Tap("Gavin"); Tap("Pot");
+        Seconds(0.4f); Tap("Gavin"); Tap("Pot");
         Assert.True(Said[0] == 'D' && Who == Gavin && Inv.selectedItem == null);
     }
 
@@ -251,19 +249,19 @@ public class InteractionTests
             new InventorySelectItemConditionEvent(),
             new InventoryInteractionConditionStoryEvent(),
             new GiveHeadPartStoryEvent { bodyPartIndex = 2 }));
-        Wait(0.1f);
+        Seconds(0.1f);
         // Gavin holds the key: both steps that take anyone's key passed.
         Assert.True(story.currentIndex == 6 && Inv.IsItemOwnedByCharacter("Key", "Gavin"));
         Assert.Equal(new[] { "InventoryManager: unknown item Nope" }, EngineHost.errors);
-        story.FastForward(); Wait(0.1f);
+        story.FastForward(); Seconds(0.1f);
         Assert.True(story.currentIndex == 7 && Inv.IsItemOwnedByCharacter("Coin", "Gavin"));
         // The gate that passed on entry stopped listening then: the coin did not recount it.
         Assert.Equal("Have 0/1, NotHave 0/1", story.storyEvents[5].description);
         Inv.RemoveItemByName("Coin");
         Assert.True(story.currentIndex == 9 && !Inv.IsItemOwnedByCharacter("Key", "Gavin"));
-        InventoryGUI.instance.SelectItem("Coin"); Wait(0.1f);
+        InventoryGUI.instance.SelectItem("Coin"); Seconds(0.1f);
         Assert.True(story.currentIndex == 10 && !InventoryGUIDeadHeadPanel.instance.opened);
-        InventoryGUI.instance.Open(); Wait(0.1f);
+        InventoryGUI.instance.Open(); Seconds(0.1f);
         Assert.True(story.currentEvent == null && InventoryGUIDeadHeadPanel.instance.HasBodyPart(2));
     }
 
@@ -291,18 +289,18 @@ public class InteractionTests
                 new HighlightSomeInteractionsStoryEvent { interactionsToHighlight = new[] { i[1] }, highlightTime = 5 },
                 new TriggerInspectStoryEvent { inspectPopup = Place<InspectPopup>("Pop", 0) });
         });
-        Wait(0.1f);
+        Seconds(0.1f);
         Assert.Equal(new[] { true, false, true, false, false }, "ABCDE".Select(n => On(n.ToString())));
         Assert.Equal(4, story.currentIndex);
         Tap("A"); Tap("Click");
         Assert.True(story.currentIndex == 6 && Find<TouchPromptCircle>("AHighlight").shown && !TouchManager.instance.inputEnabled);
-        Wait(0.8f);
+        Seconds(0.8f);
         Assert.True(story.currentIndex == 7 && !Find<TouchPromptCircle>("AHighlight").shown && Find<TouchPromptCircle>("BHighlight").shown);
         Assert.False(TouchManager.instance.inputEnabled);
         // Skipping the second highlight hides it and gives back the input the first one restored.
         story.FastForward();
         Assert.True(story.currentIndex == 8 && TouchManager.instance.inputEnabled);
-        Wait(0.4f);
+        Seconds(0.4f);
         Assert.False(Find<TouchPromptCircle>("BHighlight").shown);
         Find<InspectPopup>("Pop").Close();
         Assert.Null(story.currentEvent);
@@ -324,11 +322,11 @@ public class InteractionTests
         }
         talk.AdjustTime(0.2f, 0.5f);
         ConversationTimelineManager.instance.RunConversation(talk, null);
-        Wait(0.25f);
+        Seconds(0.25f);
         Assert.True(Said == "Bertram" && Who == Bertram);
-        Wait(0.4f);
+        Seconds(0.4f);
         Assert.Null(Said);
-        Wait(0.6f);
+        Seconds(0.6f);
         Assert.True(Said == "Gavin" && Who == Gavin);
     }
 }
